@@ -108,29 +108,29 @@ internal unsafe partial class Module1
     {
         // When the value at offset 20 is 16 or more, the first word points to the characters;
         // below that they are stored inline in the object itself.
-        sbyte* data = 16u <= *(uint*)((byte*)str + 20) ? *(sbyte**)str : (sbyte*)str;
-        *(sbyte**)result = data;
+        sbyte* data = 16u <= *(uint*)((byte*)str + 20) ? (sbyte*)*(int*)str : (sbyte*)str;
+        *(int*)result = (int)data;
         return result;
     }
 
     internal static void ReleaseNode(std.bg* holder)
     {
-        Deallocate(*(std.bm**)holder, 1u);
+        Deallocate((std.bm*)*(int*)holder, 1u);
     }
 
     internal static void ReleaseNode(std.bh* holder)
     {
-        Deallocate(*(std.bn**)holder, 1u);
+        Deallocate((std.bn*)*(int*)holder, 1u);
     }
 
     internal static void ReleaseNode(std.bi* holder)
     {
-        Deallocate(*(std.bp**)holder, 1u);
+        Deallocate((std.bp*)*(int*)holder, 1u);
     }
 
     internal static void ReleaseNode(std.bj* holder)
     {
-        Deallocate(*(std.br**)holder, 1u);
+        Deallocate((std.br*)*(int*)holder, 1u);
     }
 
     internal static std.ai* GetIterator(std.av* tree, std.ai* result)
@@ -163,8 +163,8 @@ internal unsafe partial class Module1
         // one side. The next node is read before its memory is freed.
         while (*((sbyte*)node + 13) == 0)
         {
-            EraseSubtree(tree, *(std.bm**)((byte*)node + 8));
-            std.bm* next = *(std.bm**)node;
+            EraseSubtree(tree, (std.bm*)*(int*)((byte*)node + 8));
+            std.bm* next = (std.bm*)*(int*)node;
             Deallocate(node, 1u);
             node = next;
         }
@@ -174,8 +174,8 @@ internal unsafe partial class Module1
     {
         while (*((sbyte*)node + 13) == 0)
         {
-            EraseSubtree(tree, *(std.br**)((byte*)node + 8));
-            std.br* next = *(std.br**)node;
+            EraseSubtree(tree, (std.br*)*(int*)((byte*)node + 8));
+            std.br* next = (std.br*)*(int*)node;
             Deallocate(node, 1u);
             node = next;
         }
@@ -194,7 +194,7 @@ internal unsafe partial class Module1
             uint padded = bytes + 35u;
             if (padded <= bytes)
             {
-                dna();
+                ThrowBadAlloc();
             }
 
             byte* raw = (byte*)@new(padded);
@@ -207,7 +207,7 @@ internal unsafe partial class Module1
             // pointer, so the offset is always 4..35. For example, raw 0x1000 gives aligned 0x1020
             // (offset 32), and raw 0x101C also gives 0x1020 (offset 4).
             void* aligned = (void*)(((uint)raw + 35u) & ~31u);
-            ((void**)aligned)[-1] = raw;
+            ((int*)aligned)[-1] = (int)raw;
             return aligned;
         }
 
@@ -273,7 +273,7 @@ internal unsafe partial class Module1
         // byte count.
         if (178956970u < count)
         {
-            dna();
+            ThrowBadAlloc();
         }
         return (std.bm*)AllocateBytes(count * 24u, tryAligned);
     }
@@ -288,7 +288,7 @@ internal unsafe partial class Module1
         // uint.
         if (1073741823u < count)
         {
-            dna();
+            ThrowBadAlloc();
         }
         return (Robominer**)AllocateBytes(count << 2, tryAligned);
     }
@@ -301,7 +301,7 @@ internal unsafe partial class Module1
         }
         if (1073741823u < count)
         {
-            dna();
+            ThrowBadAlloc();
         }
         return (Robodigger**)AllocateBytes(count << 2, tryAligned);
     }
@@ -314,7 +314,7 @@ internal unsafe partial class Module1
         }
         if (1073741823u < count)
         {
-            dna();
+            ThrowBadAlloc();
         }
         return (Robodozer**)AllocateBytes(count << 2, tryAligned);
     }
@@ -400,13 +400,13 @@ internal unsafe partial class Module1
 
     internal static void TidyFrames(std.cb* frames)
     {
-        NAS2D.Sprite.SpriteFrame* first = *(NAS2D.Sprite.SpriteFrame**)frames;
+        NAS2D.Sprite.SpriteFrame* first = (NAS2D.Sprite.SpriteFrame*)*(int*)frames;
         if (first == null)
         {
             return;
         }
 
-        NAS2D.Sprite.SpriteFrame* last = *(NAS2D.Sprite.SpriteFrame**)((byte*)frames + 4);
+        NAS2D.Sprite.SpriteFrame* last = (NAS2D.Sprite.SpriteFrame*)*(int*)((byte*)frames + 4);
         // Frames are 52 bytes apiece, and each one's leading string is destroyed before the
         // storage is freed.
         for (NAS2D.Sprite.SpriteFrame* frame = first; frame != last; frame = (NAS2D.Sprite.SpriteFrame*)((byte*)frame + 52))
@@ -414,7 +414,7 @@ internal unsafe partial class Module1
             bkc((std.am*)frame, true, 0u);
         }
 
-        byte* endOfStorage = *(byte**)((byte*)frames + 8);
+        byte* endOfStorage = (byte*)*(int*)((byte*)frames + 8);
         // Capacity comes from the end-of-storage pointer, not the last element, so the whole
         // allocation is returned.
         Deallocate(first, (uint)((endOfStorage - (byte*)first) / 52));
@@ -439,14 +439,14 @@ internal unsafe partial class Module1
         // it.
         std.dq* streamBase = (std.dq*)((byte*)stream + 104);
         boi(streamBase);
-        dnm((std.bf*)streamBase);
+        IosDestroy((std.bf*)streamBase);
     }
 
     internal static void DestroyStreamBase(std.ao* stream)
     {
         std.ao* streamBase = (std.ao*)((byte*)stream + 104);
         byk(streamBase);
-        dnm((std.bf*)streamBase);
+        IosDestroy((std.bf*)streamBase);
     }
 
     internal static void Imbue(std.ds* buffer, std.locale* locale)
@@ -454,20 +454,20 @@ internal unsafe partial class Module1
         std.az* converter = bpl(locale);
         // When this test succeeds the converter field is cleared. PutBackFail reads a cleared
         // field as permission to use ungetc.
-        if (dne((std.codecvt_base*)converter))
+        if (CodecvtAlwaysNoconv((std.codecvt_base*)converter))
         {
             *(int*)((byte*)buffer + 56) = 0;
         }
         else
         {
-            *(std.az**)((byte*)buffer + 56) = converter;
-            dog((std.be*)buffer);
+            *(int*)((byte*)buffer + 56) = (int)converter;
+            StreambufInit((std.be*)buffer);
         }
     }
 
     internal static std.be* SetBuffer(std.ds* buffer, sbyte* data, long count)
     {
-        _iobuf* file = *(_iobuf**)((byte*)buffer + 76);
+        _iobuf* file = (_iobuf*)*(int*)((byte*)buffer + 76);
         if (file != null)
         {
             // A null buffer with zero size requests unbuffered mode. Anything else requests full
@@ -485,19 +485,19 @@ internal unsafe partial class Module1
     internal static int PutBackFail(std.ds* buffer, int meta)
     {
         std.be* streamBuffer = (std.be*)buffer;
-        sbyte* next = dnx(streamBuffer);
+        sbyte* next = StreambufGptr(streamBuffer);
         // The cheapest case is stepping back inside the current read buffer. It works when the
         // previous character matches or when the value is -1, and -1 is then reported as 0.
-        if (next != null && dny(streamBuffer) < next)
+        if (next != null && StreambufEback(streamBuffer) < next)
         {
             if (meta == -1 || (byte)next[-1] == meta)
             {
-                dns(streamBuffer);
+                StreambufGndec(streamBuffer);
                 return meta == -1 ? 0 : meta;
             }
         }
 
-        _iobuf* file = *(_iobuf**)((byte*)buffer + 76);
+        _iobuf* file = (_iobuf*)*(int*)((byte*)buffer + 76);
         // Once the in-buffer step fails, -1 or a missing file cannot be put back.
         if (file == null || meta == -1)
         {
@@ -514,7 +514,7 @@ internal unsafe partial class Module1
         sbyte* putback = (sbyte*)buffer + 60;
         // The one-character slot at offset 60 is already holding a putback, so a second one is
         // refused.
-        if (dnx(streamBuffer) == putback)
+        if (StreambufGptr(streamBuffer) == putback)
         {
             return -1;
         }
@@ -526,7 +526,7 @@ internal unsafe partial class Module1
 
     internal static void Unlock(std.ds* buffer)
     {
-        _iobuf* file = *(_iobuf**)((byte*)buffer + 76);
+        _iobuf* file = (_iobuf*)*(int*)((byte*)buffer + 76);
         // A buffer with no file attached makes this a no-op.
         if (file != null)
         {
@@ -536,7 +536,7 @@ internal unsafe partial class Module1
 
     internal static void Lock(std.ds* buffer)
     {
-        _iobuf* file = *(_iobuf**)((byte*)buffer + 76);
+        _iobuf* file = (_iobuf*)*(int*)((byte*)buffer + 76);
         // Lock is skipped when no file is attached.
         if (file != null)
         {
@@ -550,12 +550,12 @@ internal unsafe partial class Module1
         sbyte* putback = (sbyte*)buffer + 60;
         // The normal read range is saved only when the slot is not already active; otherwise a
         // repeated putback would overwrite it with the slot's own pointers.
-        if (dny(streamBuffer) != putback)
+        if (StreambufEback(streamBuffer) != putback)
         {
-            *(sbyte**)((byte*)buffer + 80) = dny(streamBuffer);
-            *(sbyte**)((byte*)buffer + 84) = dnv(streamBuffer);
+            *(int*)((byte*)buffer + 80) = (int)StreambufEback(streamBuffer);
+            *(int*)((byte*)buffer + 84) = (int)StreambufEgptr(streamBuffer);
         }
-        dnu(streamBuffer, putback, putback, putback + 1);
+        StreambufSetg(streamBuffer, putback, putback, putback + 1);
     }
 
     internal static void ResetPutbackBuffer(std.ds* buffer)
@@ -563,10 +563,10 @@ internal unsafe partial class Module1
         std.be* streamBuffer = (std.be*)buffer;
         // Restores the range saved by SetPutbackBuffer, but only while reading from the
         // one-character slot.
-        if (dny(streamBuffer) == (sbyte*)buffer + 60)
+        if (StreambufEback(streamBuffer) == (sbyte*)buffer + 60)
         {
-            sbyte* saved = *(sbyte**)((byte*)buffer + 80);
-            dnu(streamBuffer, saved, saved, *(sbyte**)((byte*)buffer + 84));
+            sbyte* saved = (sbyte*)*(int*)((byte*)buffer + 80);
+            StreambufSetg(streamBuffer, saved, saved, (sbyte*)*(int*)((byte*)buffer + 84));
         }
     }
 
@@ -679,10 +679,10 @@ internal unsafe partial class Module1
 
     internal static void TidyVector(std.ef* vector)
     {
-        Robominer** first = *(Robominer***)vector;
+        Robominer** first = (Robominer**)*(int*)vector;
         if (first != null)
         {
-            byte* endOfStorage = *(byte**)((byte*)vector + 8);
+            byte* endOfStorage = (byte*)*(int*)((byte*)vector + 8);
             // Capacity in elements is the storage span divided by the 4-byte pointer size.
             Deallocate(first, (uint)((int)(endOfStorage - (byte*)first) >> 2));
             *(int*)vector = 0;
@@ -693,10 +693,10 @@ internal unsafe partial class Module1
 
     internal static void TidyVector(std.eg* vector)
     {
-        Robodigger** first = *(Robodigger***)vector;
+        Robodigger** first = (Robodigger**)*(int*)vector;
         if (first != null)
         {
-            byte* endOfStorage = *(byte**)((byte*)vector + 8);
+            byte* endOfStorage = (byte*)*(int*)((byte*)vector + 8);
             Deallocate(first, (uint)((int)(endOfStorage - (byte*)first) >> 2));
             *(int*)vector = 0;
             *(int*)((byte*)vector + 4) = 0;
@@ -706,10 +706,10 @@ internal unsafe partial class Module1
 
     internal static void TidyVector(std.eh* vector)
     {
-        Robodozer** first = *(Robodozer***)vector;
+        Robodozer** first = (Robodozer**)*(int*)vector;
         if (first != null)
         {
-            byte* endOfStorage = *(byte**)((byte*)vector + 8);
+            byte* endOfStorage = (byte*)*(int*)((byte*)vector + 8);
             Deallocate(first, (uint)((int)(endOfStorage - (byte*)first) >> 2));
             *(int*)vector = 0;
             *(int*)((byte*)vector + 4) = 0;

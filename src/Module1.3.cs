@@ -80,7 +80,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void ReleaseTreeNodeHolder(std.il* self) {
-		chq(*((int*)self), 1u);
+		chq((std.ih*)*((int*)self), 1u);
 	}
 
 	internal static unsafe std.ik* GetTreeIterator(std.ib* self, std.ik* result) {
@@ -224,7 +224,7 @@ internal partial class Module1 {
 		// Counts above this cap would overflow the 32-bit byte size. 97612893 * 44 = 4294967292 is
 		// the largest multiple of the 44-byte node that still fits.
 		if (97612893u < _Count) {
-			dna();
+			ThrowBadAlloc();
 		}
 		void* block;
 		uint size = _Count * 44u;
@@ -236,7 +236,7 @@ internal partial class Module1 {
 			uint paddedSize = size + 35u;
 			// A wrapped sum means the requested size was within 35 bytes of the 32-bit limit.
 			if (paddedSize <= size) {
-				dna();
+				ThrowBadAlloc();
 			}
 			uint raw = (uint)@new(paddedSize);
 			if (raw == 0u) {
@@ -278,10 +278,10 @@ internal partial class Module1 {
 		int margin = *((int*)((nint)self + 64));
 		// Columns = (width - 2 * margin) / (margin + icon size), truncated. Width 200, margin 4
 		// and icon 32 give 192 / 36 = 5.
-		int columns = (int)(((double)drf(cya((Control*)self)) - (float)(margin << 1)) / (float)(margin + *((int*)((nint)self + 60))));
+		int columns = (int)(((double)RectanglefWidth(cya((Control*)self)) - (float)(margin << 1)) / (float)(margin + *((int*)((nint)self + 60))));
 		int rowMargin = *((int*)((nint)self + 64));
-		int rows = (int)(((double)drg(cya((Control*)self)) - (float)(rowMargin << 1)) / (float)(rowMargin + *((int*)((nint)self + 60))));
-		dpp((NAS2D.Point_2d*)((nint)self + 132), columns, rows);
+		int rows = (int)(((double)RectanglefHeight(cya((Control*)self)) - (float)(rowMargin << 1)) / (float)(rowMargin + *((int*)((nint)self + 60))));
+		PointSet((NAS2D.Point_2d*)((nint)self + 132), columns, rows);
 	}
 
 	/// <summary>
@@ -294,12 +294,12 @@ internal partial class Module1 {
 			std.dr* items = (std.dr*)((nint)self + 140);
 			// An empty list leaves the index at -1.
 			if ((byte)((*((int*)items) == *((int*)((nint)items + 4))) ? 1 : 0) == 0) {
-				int* gridRows = dmx((NAS2D.Point_2d*)((nint)self + 132));
-				int* gridColumns = dmw((NAS2D.Point_2d*)((nint)self + 132));
-				if (dpg(x, y, (int)(double)drd(cya((Control*)self)), (int)(double)dre(cya((Control*)self)), (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridColumns, (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridRows)) {
-					int offsetY = (int)((double)(float)y - (double)dre(cya((Control*)self)));
-					int offsetX = (int)((double)(float)x - (double)drd(cya((Control*)self)));
-					int* columns = dmw((NAS2D.Point_2d*)((nint)self + 132));
+				int* gridRows = PointY((NAS2D.Point_2d*)((nint)self + 132));
+				int* gridColumns = PointX((NAS2D.Point_2d*)((nint)self + 132));
+				if (IsPointInRect(x, y, (int)(double)RectanglefX(cya((Control*)self)), (int)(double)RectanglefY(cya((Control*)self)), (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridColumns, (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridRows)) {
+					int offsetY = (int)((double)(float)y - (double)RectanglefY(cya((Control*)self)));
+					int offsetX = (int)((double)(float)x - (double)RectanglefX(cya((Control*)self)));
+					int* columns = PointX((NAS2D.Point_2d*)((nint)self + 132));
 					int cellSize = *((int*)((nint)self + 60)) + *((int*)((nint)self + 64));
 					// Index = column + row * columns, using the same cell size as the grid. With
 					// 36-pixel cells and 5 columns, offset (80, 40) gives 2 + 1 * 5 = 7.
@@ -324,7 +324,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe IconGrid.IconGridItem* IconGridItemConstruct(IconGrid.IconGridItem* self) {
-		drb((NAS2D.Point_2df*)self);
+		PointfCreate((NAS2D.Point_2df*)self);
 		std.am* image = (std.am*)((nint)self + 8);
 		*((int*)((nint)image + 16)) = 0;
 		*((int*)((nint)image + 20)) = 0;
@@ -395,7 +395,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void ReleaseStringHolder(std.ij* self) {
-		cho(*((int*)self), 1u);
+		cho((std.ie*)*((int*)self), 1u);
 	}
 
 	internal static unsafe void IconGridItemListTidy(std.dr* self) {
@@ -476,14 +476,14 @@ internal partial class Module1 {
 		}
 		// Same cap as for tree nodes, sized for 32-byte items: 134217727 * 32 = 4294967264.
 		if (134217727u < _Count) {
-			dna();
+			ThrowBadAlloc();
 		}
 		void* block;
 		uint size = _Count * 32u;
 		if (_Try_aligned_allocation && 4096u <= size) {
 			uint paddedSize = size + 35u;
 			if (paddedSize <= size) {
-				dna();
+				ThrowBadAlloc();
 			}
 			uint raw = (uint)@new(paddedSize);
 			if (raw == 0u) {
@@ -884,7 +884,7 @@ internal partial class Module1 {
 	}
 
 	[SecurityCritical]
-	internal static unsafe int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e) {
+	internal static unsafe int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, void** __ponexitend_e, void** __ponexitbegin_e) {
 		bool taken = true;
 		delegate*<void> registered = null;
 		// Returns 0 once func is stored, and -1 for a null func, a missing lock or an allocation
@@ -895,8 +895,8 @@ internal partial class Module1 {
 		if (TryEnterLock() == taken) {
 			try {
 				try {
-					delegate*<void>* begin = (delegate*<void>*)DecodePointer(*(int*)__ponexitbegin_e);
-					delegate*<void>* end = (delegate*<void>*)DecodePointer(*(int*)__ponexitend_e);
+					void* begin = (void*)DecodePointer((void*)*(int*)__ponexitbegin_e);
+					void* end = (void*)DecodePointer((void*)*(int*)__ponexitend_e);
 					int usedBytes = (int)((nint)end - (nint)begin);
 					// The list is full when the count minus one is below used bytes / 4. Begin and
 					// end are stored encoded, so they are decoded, extended and re-encoded while
@@ -917,8 +917,8 @@ internal partial class Module1 {
 							IntPtr newBlock = Marshal.ReAllocHGlobal(oldBlock, newSize);
 							// The block may move, so end is rebuilt from the new base plus the
 							// bytes already used.
-							end = (delegate*<void>*)((nint)newBlock.ToPointer() + usedBytes);
-							begin = (delegate*<void>*)newBlock.ToPointer();
+							end = (void*)((nint)newBlock.ToPointer() + usedBytes);
+							begin = (void*)newBlock.ToPointer();
 							uint currentCount = (uint)(*(int*)__pexit_list_size);
 							uint growCount;
 							if (512U < currentCount) {
@@ -931,16 +931,16 @@ internal partial class Module1 {
 							IntPtr newSize = new IntPtr(*(int*)__pexit_list_size * 4 + 8);
 							IntPtr oldBlock = new IntPtr((void*)begin);
 							IntPtr newBlock = Marshal.ReAllocHGlobal(oldBlock, newSize);
-							end = (delegate*<void>*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);
-							begin = (delegate*<void>*)newBlock.ToPointer();
+							end = (void*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);
+							begin = (void*)newBlock.ToPointer();
 							*(int*)__pexit_list_size += 4;
 						}
 					}
 					*(int*)end = (int)func;
-					end = (delegate*<void>*)((nint)end + 4);
+					end = (void*)((nint)end + 4);
 					registered = func;
-					*(int*)__ponexitbegin_e = EncodePointer((void*)begin);
-					*(int*)__ponexitend_e = EncodePointer((void*)end);
+					*(int*)__ponexitbegin_e = (int)EncodePointer((void*)begin);
+					*(int*)__ponexitend_e = (int)EncodePointer((void*)end);
 				} catch (OutOfMemoryException) {
 				}
 			} finally {
@@ -961,7 +961,7 @@ internal partial class Module1 {
 		if (InitializeLock() == taken) {
 			// 128 bytes hold 32 four-byte entries, and begin equal to end marks an empty list.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			bil = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			bil = (void*)EncodePointer(intPtr.ToPointer());
 			bip = bil;
 			bim = 32U;
 			result = 1;
@@ -975,7 +975,7 @@ internal partial class Module1 {
 		bool taken = true;
 		if (InitializeLock() == taken) {
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitbegin_app_domain = (void*)EncodePointer(intPtr.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32U;
 		}

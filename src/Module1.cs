@@ -9,7 +9,7 @@ using Gallant;
 using NAS2D;
 using std;
 
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// FixedAddressValueType keeps each of these static fields at one address for the life of the
@@ -39,7 +39,7 @@ internal class Module1
     internal static Progress fourthProgress;
 
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitend_app_domain;
+    internal unsafe static void* __onexitend_app_domain;
 
     [FixedAddressValueType]
     internal unsafe static void* startupLock;
@@ -56,7 +56,7 @@ internal class Module1
     /// addresses so that native code can read and update them in place.
     /// </summary>
     [FixedAddressValueType]
-    internal unsafe static delegate*<void>* __onexitbegin_app_domain;
+    internal unsafe static void* __onexitbegin_app_domain;
 
     /// <summary>
     /// DecodePointer restores only values that EncodePointer produced in the same process. A raw
@@ -64,17 +64,15 @@ internal class Module1
     /// dereferenced. The reliability contract lets both calls run inside constrained execution
     /// regions, such as shutdown paths, without the runtime preparing for them to fail.
     /// </summary>
-    [DllImport("KERNEL32.dll", EntryPoint = "DecodePointer", ExactSpelling = false, PreserveSig = true)]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SuppressUnmanagedCodeSecurity]
     [SecurityCritical]
-    public static extern unsafe void* DecodePointer(void* _Ptr);
+    public static unsafe partial void* DecodePointer(void* _Ptr);
 
-    [DllImport("KERNEL32.dll", EntryPoint = "EncodePointer", ExactSpelling = false, PreserveSig = true)]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SuppressUnmanagedCodeSecurity]
     [SecurityCritical]
-    public static extern unsafe void* EncodePointer(void* _Ptr);
+    public static unsafe partial void* EncodePointer(void* _Ptr);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -86,12 +84,11 @@ internal class Module1
     /// _invalid_parameter_noinfo_noreturn never returns to its caller, so nothing placed after a
     /// call to it runs.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern void _invalid_parameter_noinfo_noreturn();
+    internal static partial void _invalid_parameter_noinfo_noreturn();
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern int __CxxQueryExceptionSize();
@@ -101,35 +98,35 @@ internal class Module1
     /// own arguments. The call does not return: p0 is the object being thrown and p1 describes its
     /// type to the C++ handlers that may catch it.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.StdCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int __CxxDetectRethrow(void* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void delete(void* p0, uint p1);
+    internal static unsafe partial void delete(void* p0, uint p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void delete(void* p0);
+    internal static unsafe partial void delete(void* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
@@ -153,32 +150,31 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe int* PointX(Point_2d* p0);
+    internal static unsafe partial int* PointX(Point_2d* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe int* PointY(Point_2d* p0);
+    internal static unsafe partial int* PointY(Point_2d* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void ThrowLengthError(sbyte* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void ThrowOutOfRange(sbyte* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern void ThrowBadAlloc();
+    internal static partial void ThrowBadAlloc();
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void* @new(uint p0);
+    internal static unsafe partial void* @new(uint p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
@@ -187,7 +183,7 @@ internal class Module1
     /// This copies p2 bytes from p1 to p0 and is correct even when the two ranges overlap. It
     /// returns p0.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "memmove", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void* memmove(void* p0, void* p1, uint p2);
@@ -200,7 +196,7 @@ internal class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void Deallocate(void* p0, uint p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
@@ -210,7 +206,7 @@ internal class Module1
     /// This applies to every ThisCall import below, so p0 must point to a live object of the named
     /// type for the whole call.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint LocaleIdIndex(locale.id* p0);
@@ -220,57 +216,55 @@ internal class Module1
     /// marshalling would also read three bytes the callee never set, which could turn a false
     /// result into true. The same reason applies to every bool parameter or result marked U1 below.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe bool CodecvtAlwaysNoconv(codecvt_base* p0);
+    internal static unsafe partial bool CodecvtAlwaysNoconv(codecvt_base* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bool IosGood(ios_base* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int IosFlags(ios_base* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe long IosWidth(ios_base* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe long IosWidth(ios_base* p0, long p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void OstreamSuffix(bd* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void StreambufDestroy(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe be* IosStreambuf(bf* p0, be* p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe be* IosStreambuf(bf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void IosDestroy(bf* p0);
+    internal static unsafe partial void IosDestroy(bf* p0);
 
     /// <summary>
     /// Input runs from p2 to p3 and output from p5 to p6. p4 and p7 are out-parameters, each a
@@ -278,86 +272,82 @@ internal class Module1
     /// state, and it must be passed unchanged into the next call when one sequence spans several
     /// chunks. CodecvtOut follows the same layout.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int CodecvtIn(az* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int CodecvtOut(az* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4, sbyte* p5, sbyte* p6, sbyte** p7);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* OstreamCreate(bd* p0, be* p1, [MarshalAs(UnmanagedType.U1)] bool p2, int p3);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe sbyte* StreambufEback(be* p0);
+    internal static unsafe partial sbyte* StreambufEback(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe sbyte* StreambufGptr(be* p0);
+    internal static unsafe partial sbyte* StreambufGptr(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte* StreambufPptr(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe sbyte* StreambufEgptr(be* p0);
+    internal static unsafe partial sbyte* StreambufEgptr(be* p0);
 
     /// <summary>
     /// p1, p2 and p3 are the start, current position and end of the get area. They must lie in one
     /// buffer with p1 &lt;= p2 &lt;= p3, or later reads walk outside it.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void StreambufSetg(be* p0, sbyte* p1, sbyte* p2, sbyte* p3);
+    internal static unsafe partial void StreambufSetg(be* p0, sbyte* p1, sbyte* p2, sbyte* p3);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte* StreambufPbase(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte* StreambufEpptr(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte* StreambufGninc(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte* StreambufPninc(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bf* IosCreate(bf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe sbyte IosFill(bf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void IosSetState(bf* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void IosClear(bf* p0, int p1, [MarshalAs(UnmanagedType.U1)] bool p2);
@@ -366,62 +356,61 @@ internal class Module1
     /// This writes only into the output range p2 to p3, and p4 receives where writing stopped. It
     /// ends a sequence using the state p1 that the last CodecvtOut call left behind.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int CodecvtUnshift(az* p0, _Mbstatet* p1, sbyte* p2, sbyte* p3, sbyte** p4);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* OstreamFlush(bd* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void OstreamDestroy(bd* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void StreambufInit(be* p0, sbyte** p1, sbyte** p2, int* p3, sbyte** p4, sbyte** p5, int* p6);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void StreambufInit(be* p0);
+    internal static unsafe partial void StreambufInit(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe locale* StreambufGetLocale(be* p0, locale* p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe be* StreambufCreate(be* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* IosTie(bf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int StreambufPutChar(be* p0, sbyte p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint FacetGetCategory(locale.facet** p0, locale* p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe long StreambufPutChars(be* p0, sbyte* p1, long p2);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("ucrtbase", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int _get_stream_buffer_pointers(_iobuf* p0, sbyte*** p1, sbyte*** p2, int** p3);
@@ -430,12 +419,12 @@ internal class Module1
     /// The 64-bit offset reaches positions past 2 GB. p2 is the origin (SEEK_SET, SEEK_CUR or
     /// SEEK_END), and a result of 0 means success.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fseeko64", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int _fseeki64(_iobuf* p0, long p1, int p2);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fsetpos", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fsetpos(_iobuf* p0, long* p1);
@@ -444,7 +433,7 @@ internal class Module1
     /// Only one pushed-back character is guaranteed. Pushing back -1 (EOF) fails, returns EOF, and
     /// leaves the stream unchanged.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "ungetc", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int ungetc(int p0, _iobuf* p1);
@@ -454,7 +443,7 @@ internal class Module1
     /// passed in p1 must outlive the stream's use of it. p2 selects the buffering mode and p3 gives
     /// the buffer size in bytes.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "setvbuf", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int setvbuf(_iobuf* p0, sbyte* p1, int p2, uint p3);
@@ -463,7 +452,7 @@ internal class Module1
     /// A position saved here is meaningful only to fsetpos on the same stream. Arithmetic on the
     /// stored value is not defined.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fgetpos", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fgetpos(_iobuf* p0, long* p1);
@@ -473,7 +462,7 @@ internal class Module1
     /// thread's own copy of errno. SetLastError on these imports captures the Win32 last error, not
     /// errno, so read errno through this pointer right after the call that failed.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "__errno_location", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int* _errno();
@@ -482,7 +471,7 @@ internal class Module1
     /// The result counts whole items of size p1 that were written. A count below p2 means a write
     /// error occurred. If p1 or p2 is zero, the call returns 0 and writes nothing.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fwrite", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe uint fwrite(void* p0, uint p1, uint p2, _iobuf* p3);
@@ -491,17 +480,17 @@ internal class Module1
     /// Each _lock_file must be matched by _unlock_file on the same stream on every path. A missing
     /// unlock leaves every other thread that uses that stream blocked.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "flockfile", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void _lock_file(_iobuf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "funlockfile", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void _unlock_file(_iobuf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("ucrtbase", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void _invalid_parameter_noinfo();
@@ -511,7 +500,7 @@ internal class Module1
     /// end-of-file or an error comes back as -1 (EOF). Narrowing the result to sbyte before
     /// comparing would make the two look the same.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fgetc", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fgetc(_iobuf* p0);
@@ -522,23 +511,23 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe Game* GameCreate(Game* p0, am* p1, am* p2, am* p3, am* p4);
+    internal static unsafe partial Game* GameCreate(Game* p0, am* p1, am* p2, am* p3, am* p4);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void GameDestroy(Game* p0);
+    internal static unsafe partial void GameDestroy(Game* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void GameMount(Game* p0, am* p1);
+    internal static unsafe partial void GameMount(Game* p0, am* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void GameGo(Game* p0, State* p1);
+    internal static unsafe partial void GameGo(Game* p0, State* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe Timer* TimerCreate(Timer* p0);
+    internal static unsafe partial Timer* TimerCreate(Timer* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -548,28 +537,28 @@ internal class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe Image* ImageCreate(Image* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe _iobuf* FileOpen(sbyte* p0, int p1, int p2);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern bool UncaughtException();
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe locale._Locimp* LocaleInit();
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void LockitAcquire(int p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void LockitRelease(int p0);
@@ -578,7 +567,7 @@ internal class Module1
     /// fclose returns 0 on success and EOF on failure. The _iobuf pointer must not be used
     /// afterwards, even when the call fails.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fclose", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fclose(_iobuf* p0);
@@ -586,12 +575,12 @@ internal class Module1
     /// <summary>
     /// fflush returns 0 on success and EOF when writing the buffered data fails.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fflush", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fflush(_iobuf* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "fputc", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int fputc(int p0, _iobuf* p1);
@@ -604,22 +593,22 @@ internal class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void SpritePlay(Sprite* p0, am* p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void IostreamDestroy(bc* p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* OstreamWrite(bd* p0, uint p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* OstreamWrite(bd* p0, int p1);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bc* IostreamCreate(bc* p0, be* p1, int p2);
@@ -629,20 +618,19 @@ internal class Module1
     /// &lt;= p2 &lt;= p3 within one buffer. The two-argument form below starts the current position
     /// at p1.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void StreambufSetp(be* p0, sbyte* p1, sbyte* p2, sbyte* p3);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void StreambufSetp(be* p0, sbyte* p1, sbyte* p2);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe sbyte* StreambufGndec(be* p0);
+    internal static unsafe partial sbyte* StreambufGndec(be* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -655,11 +643,11 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe NAS2D.EventHandler* EventHandlerInstance(NAS2D.EventHandler* p0);
+    internal static unsafe partial NAS2D.EventHandler* EventHandlerInstance(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe ge* EventKeyDown(NAS2D.EventHandler* p0);
+    internal static unsafe partial ge* EventKeyDown(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -667,15 +655,15 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe gg* EventMouseButtonDown(NAS2D.EventHandler* p0);
+    internal static unsafe partial gg* EventMouseButtonDown(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe gg* EventMouseButtonUp(NAS2D.EventHandler* p0);
+    internal static unsafe partial gg* EventMouseButtonUp(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe dt* EventMouseMotion(NAS2D.EventHandler* p0);
+    internal static unsafe partial dt* EventMouseMotion(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -687,11 +675,11 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe Image* ImageCreate(Image* p0, am* p1);
+    internal static unsafe partial Image* ImageCreate(Image* p0, am* p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void PointSet(Point_2d* p0, int p1, int p2);
+    internal static unsafe partial void PointSet(Point_2d* p0, int p1, int p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -723,11 +711,11 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void RendererDrawImage(Renderer* p0, Image* p1, float p2, float p3, float p4);
+    internal static unsafe partial void RendererDrawImage(Renderer* p0, Image* p1, float p2, float p3, float p4);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void RendererDrawSubImage(Renderer* p0, Image* p1, float p2, float p3, float p4, float p5, float p6, float p7);
+    internal static unsafe partial void RendererDrawSubImage(Renderer* p0, Image* p1, float p2, float p3, float p4, float p5, float p6, float p7);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -862,7 +850,7 @@ internal class Module1
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern bool IsPointInRect(int p0, int p1, int p2, int p3, int p4, int p5);
+    internal static partial bool IsPointInRect(int p0, int p1, int p2, int p3, int p4, int p5);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -870,7 +858,7 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe Point_2df* PointfCreate(Point_2df* p0);
+    internal static unsafe partial Point_2df* PointfCreate(Point_2df* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -878,19 +866,19 @@ internal class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe float RectanglefX(Rectangle_2df* p0);
+    internal static unsafe partial float RectanglefX(Rectangle_2df* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe float RectanglefY(Rectangle_2df* p0);
+    internal static unsafe partial float RectanglefY(Rectangle_2df* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe float RectanglefWidth(Rectangle_2df* p0);
+    internal static unsafe partial float RectanglefWidth(Rectangle_2df* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe float RectanglefHeight(Rectangle_2df* p0);
+    internal static unsafe partial float RectanglefHeight(Rectangle_2df* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -936,7 +924,7 @@ internal class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe void RendererDrawLine(Renderer* p0, float p1, float p2, float p3, float p4, Color_4ub* p5, int p6);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("msvcp140", CallingConvention = CallingConvention.ThisCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe bd* OstreamWrite(bd* p0, double p1);
@@ -953,21 +941,20 @@ internal class Module1
     /// _cexit runs the registered exit handlers and flushes streams but leaves the process running.
     /// The caller then decides how the process ends.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern void _cexit();
+    internal static partial void _cexit();
 
     /// <summary>
     /// Sleep is a Win32 API, hence StdCall, and p0 is in milliseconds. Sleep(0) gives up the rest
     /// of the current time slice instead of waiting a fixed time.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, PreserveSig = true, SetLastError = true)]
+    [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void Sleep(uint p0);
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("libc", EntryPoint = "abort", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void abort();
@@ -981,7 +968,7 @@ internal class Module1
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void __security_init_cookie();
 
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("vcruntime140", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
@@ -990,7 +977,7 @@ internal class Module1
     /// C++ calls terminate when an exception cannot be handled. Like abort, it never returns to its
     /// caller.
     /// </summary>
-    [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
+    [DllImport("ucrtbase", CallingConvention = CallingConvention.Cdecl, PreserveSig = true, SetLastError = true)]
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
     internal static extern void terminate();

@@ -19,7 +19,7 @@ internal partial class Module1
 		// below cannot wrap.
 		if (178956970u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count * 24u;
 		void* ptr;
@@ -29,9 +29,9 @@ internal partial class Module1
 			// Adding 35 can wrap past 2^32. A sum that is not larger than size means it wrapped.
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -92,10 +92,10 @@ internal partial class Module1
 
 	internal unsafe static void cea(Pointer* c, int x, int y)
 	{
-		int num = *dmx((Point_2d*)((nint)c + 60));
-		int num2 = *dmw((Point_2d*)((nint)c + 60));
+		int num = *PointY((Point_2d*)((nint)c + 60));
+		int num2 = *PointX((Point_2d*)((nint)c + 60));
 		// Subtracts the point at offset 60 so that point of the image lands on (x, y).
-		dpt(byh(), (Image*)c, x - num2, y - num, 1f);
+		RendererDrawImage(byh(), (Image*)c, x - num2, y - num, 1f);
 	}
 
 	internal unsafe static void cgg(GameState* c)
@@ -162,8 +162,8 @@ internal partial class Module1
 		cmw(ptr2, (Resources*)((nint)c + 952));
 		bxx(c);
 		Point_2d* ptr4 = (Point_2d*)((nint)c + 820);
-		int num = *dmx(ptr4);
-		int num2 = *dmw(ptr4);
+		int num = *PointY(ptr4);
+		int num2 = *PointX(ptr4);
 		// Field 448 of the tile under the point at 820 decides whether control 1252 is enabled
 		// this turn.
 		if (*(int*)((nint)cru(cuc((TileMap*)((nint)c + 228), num2, num, 0)) + 448) == 1)
@@ -186,7 +186,7 @@ internal partial class Module1
 		}
 		if (178956970u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count * 24u;
 		void* ptr;
@@ -195,9 +195,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -258,7 +258,7 @@ internal partial class Module1
 		}
 		if (178956970u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count * 24u;
 		void* ptr;
@@ -267,9 +267,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -327,7 +327,7 @@ internal partial class Module1
 		}
 		if (178956970u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count * 24u;
 		void* ptr;
@@ -336,9 +336,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -373,21 +373,21 @@ internal partial class Module1
 		}
 		int num2 = *(int*)c;
 		Point_2d* ptr2 = (Point_2d*)((nint)c + 64);
-		int num3 = *dmx(ptr2);
-		int num4 = *dmw(ptr2);
+		int num3 = *PointY(ptr2);
+		int num4 = *PointX(ptr2);
 		// The sprite sheet is 8 columns by 8 rows of 128 px cells, so 64 frames, and the counter
 		// wraps visually every 64. Example: frame 13 is column 5, row 1, so it draws from (640,
 		// 128).
-		dpu(byh(), (Image*)((nint)c + 4), num4, num3, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
+		RendererDrawSubImage(byh(), (Image*)((nint)c + 4), num4, num3, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cjx(Planet* c, int x, int y)
 	{
 		Point_2d* ptr = (Point_2d*)((nint)c + 64);
-		int num = *dmw(ptr);
+		int num = *PointX(ptr);
 		int num2 = x - num - 64;
-		int num3 = *dmx(ptr);
+		int num3 = *PointY(ptr);
 		// A circle of radius 64 (4096 = 64²) centred 64 px into the 128 px cell. Example: offsets
 		// 40 and 48 from the centre give 1600 + 2304 = 3904, a hit.
 		if (Math.Pow(y - num3 - 64, 2.0) + Math.Pow(num2, 2.0) <= 4096.0)
@@ -418,7 +418,7 @@ internal partial class Module1
 
 	internal unsafe static void ckg(PlanetSelectState* c, int x, int y, int rX, int rY)
 	{
-		dpp((Point_2d*)((nint)c + 160), x, y);
+		PointSet((Point_2d*)((nint)c + 160), x, y);
 	}
 
 	internal unsafe static void ckh(ir* c)
@@ -479,7 +479,7 @@ internal partial class Module1
 		}
 		if (1073741823u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count << 2;
 		void* ptr;
@@ -488,9 +488,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -599,7 +599,7 @@ internal partial class Module1
 				if (ptr2 != null)
 				{
 					*(int*)ptr2 = *(int*)ptr;
-					bmc((TilePositionInfo*)((nint)ptr2 + 4), (TilePositionInfo*)((nint)ptr + 4));
+					CopyTilePositionInfo((TilePositionInfo*)((nint)ptr2 + 4), (TilePositionInfo*)((nint)ptr + 4));
 				}
 				flag = true;
 			}
@@ -761,7 +761,7 @@ internal partial class Module1
 		}
 		if (1073741823u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count << 2;
 		void* ptr;
@@ -770,9 +770,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -799,7 +799,7 @@ internal partial class Module1
 		}
 		if (214748364u < _Count)
 		{
-			dna();
+			ThrowBadAlloc();
 		}
 		uint size = _Count * 20u;
 		void* ptr;
@@ -808,9 +808,9 @@ internal partial class Module1
 			uint num = size + 35u;
 			if (num <= size)
 			{
-				dna();
+				ThrowBadAlloc();
 			}
-			uint p = @new(num);
+			uint p = (uint)@new(num);
 			if (p == 0u)
 			{
 				_invalid_parameter_noinfo_noreturn();
@@ -993,7 +993,7 @@ internal partial class Module1
 
 	internal unsafe static void cpd(hk* c)
 	{
-		cdt(*(int*)c, 1u);
+		cdt((hi*)*(int*)c, 1u);
 	}
 
 	internal unsafe static hj* cpj(gu* c, hj* f)
@@ -1063,7 +1063,7 @@ internal partial class Module1
 
 	internal unsafe static void cqf(js* c)
 	{
-		cqx(*(int*)c, 1u);
+		cqx((jp*)*(int*)c, 1u);
 	}
 
 	internal unsafe static jq* cqg(jl* c, jq* f)

@@ -1,0 +1,60 @@
+/// <summary>
+/// Robot (176 bytes): +4 name, +168 kind (RobotPool.RobotType), +172 the digger's direction;
+/// DESIGN.md 4 has the rest. RobotPool (36): the vectors ef (miners) +0, eg (diggers) +12 and
+/// eh (dozers) +24. A robot is free while it is alive and has no turns left on a task.
+/// </summary>
+internal unsafe partial class Module1
+{
+    internal static unsafe Robot* RobotCreate(RobotPool.RobotType type)
+    {
+        Robot* r = (Robot*)@new(176u);
+        ConstructString((std.am*)((nint)r + 4));
+        AssignString((std.am*)((nint)r + 4), type == RobotPool.RobotType.ROBO_DIGGER ? "Robodigger" : type == RobotPool.RobotType.ROBO_DOZER ? "Robodozer" : "Robominer");
+        cpc((std.at*)((nint)r + 132));
+        cpc((std.at*)((nint)r + 152));
+        cpc((std.at*)((nint)r + 160));
+        *(int*)((nint)r + 168) = (int)type;
+        return r;
+    }
+
+    internal static unsafe void RobotPoolConstruct(RobotPool* pool, int diggers, int dozers, int miners)
+    {
+        for (int i = 0; i < 9; i++)
+        {
+            ((int*)pool)[i] = 0;
+        }
+        for (int i = 0; i < diggers + dozers + miners; i++)
+        {
+            RobotPool.RobotType type = i < diggers ? RobotPool.RobotType.ROBO_DIGGER : i < diggers + dozers ? RobotPool.RobotType.ROBO_DOZER : RobotPool.RobotType.ROBO_MINER;
+            Robot* r = RobotCreate(type);
+            VectorPushBack((void*)((nint)pool + (type == RobotPool.RobotType.ROBO_MINER ? 0 : type == RobotPool.RobotType.ROBO_DIGGER ? 12 : 24)), &r, 4u);
+        }
+    }
+
+    private static unsafe Robot* FreeRobot(int* vector)
+    {
+        for (int* r = (int*)vector[0]; r != (int*)vector[1]; r++)
+        {
+            if (*(sbyte*)(*r + 128) == 0 && *(int*)(*r + 144) <= 0)
+            {
+                return (Robot*)*r;
+            }
+        }
+        return null;
+    }
+
+    internal static unsafe Robodozer* bqg(RobotPool* pool)
+    {
+        return (Robodozer*)FreeRobot((int*)((nint)pool + 24));
+    }
+
+    internal static unsafe Robodigger* bqh(RobotPool* pool)
+    {
+        return (Robodigger*)FreeRobot((int*)((nint)pool + 12));
+    }
+
+    internal static unsafe Robominer* bqi(RobotPool* pool)
+    {
+        return (Robominer*)FreeRobot((int*)pool);
+    }
+}

@@ -52,14 +52,13 @@ internal unsafe partial class Module1
         DiggerDirectionCreate((DiggerDirection*)((nint)c + 2524), c);
         FactoryProductionCreate((FactoryProduction*)((nint)c + 3404));
         TileInspectorCreate((TileInspector*)((nint)c + 3724));
-
-        SignalConnect(EventMouseButtonDown(EventHandlerInstance(null)), c, (void*)(delegate*<GameState*, MouseButton, int, int, void>)&GameStateOnMouseDown);
-        SignalConnect(EventKeyDown(EventHandlerInstance(null)), c, (void*)(delegate*<GameState*, KeyCode, KeyModifier, bool, void>)&GameStateOnKeyDown);
         return c;
     }
 
     internal static unsafe void GameStateInitialize(GameState* c)
     {
+        SignalConnect(EventMouseButtonDown(EventHandlerInstance(null)), c, (void*)(delegate*<GameState*, MouseButton, int, int, void>)&GameStateOnMouseDown);
+        SignalConnect(EventKeyDown(EventHandlerInstance(null)), c, (void*)(delegate*<GameState*, KeyCode, KeyModifier, bool, void>)&GameStateOnKeyDown);
     }
 
     internal static unsafe void GameStateDestroy(GameState* c)
@@ -131,7 +130,7 @@ internal unsafe partial class Module1
         {
             if (RobotAvailable((RobotPool*)((nint)c + 16), type))
             {
-                IconGridAddItem(grid, type.ToString(), (int)type * 32f, 64f);
+                IconGridAddItem(grid, RobotNames[(int)type], (int)type * 32f, 64f);
             }
         }
     }
@@ -168,7 +167,7 @@ internal unsafe partial class Module1
         if (*(int*)((nint)grid + 56) >= 0)
         {
             *(int*)((nint)c + 4) = 3;
-            *(int*)((nint)c + 8) = (int)System.Enum.Parse(typeof(RobotPool.RobotType), IconGridItemName(grid, *(int*)((nint)grid + 56)));
+            *(int*)((nint)c + 8) = System.Array.IndexOf(RobotNames, IconGridItemName(grid, *(int*)((nint)grid + 56)));
         }
     }
 
@@ -385,7 +384,7 @@ internal unsafe partial class Module1
             if (entry[2] == depth)
             {
                 string state = *(int*)(s + 448) == 1 ? "operational" : "building " + *(int*)(s + 132);
-                string production = *(int*)(s + 128) == KindFactory ? " production " + (Factory.ProductionType)(*(int*)(s + 464)) : "";
+                string production = *(int*)(s + 128) == KindFactory ? " production " + (Factory.ProductionType)(*(int*)(s + 464)) + (*(int*)(s + 464) != 0 ? " " + *(int*)(s + 468) : "") : "";
                 string connected = *(sbyte*)((nint)map + 325) != 0 ? (*(sbyte*)(s + 460) != 0 ? " connected" : " disconnected") : "";
                 RendererDrawText(renderer, ManagedString((std.am*)(s + 4)) + " " + state + production + connected, entry[3] * 32f, entry[4] * 32f);
             }
@@ -426,8 +425,8 @@ internal unsafe partial class Module1
         string text = "";
         for (int i = 0; i < 8; i++)
         {
-            text += ((double*)r)[i] + ",";
+            text += ((double*)r)[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
         }
-        return text + " energy " + *(int*)((nint)r + 64) + " food " + *(int*)((nint)r + 68);
+        return text + "energy " + *(int*)((nint)r + 64) + " food " + *(int*)((nint)r + 68);
     }
 }

@@ -26,10 +26,6 @@ internal unsafe partial class Module1
         ImageLoad((Image*)pointer, "ui/pointers/normal.png");
         PointSet((Point_2d*)((nint)pointer + 60), 8, 4);
         *(int*)((nint)c + 180) = (int)pointer;
-        NAS2D.EventHandler* events = EventHandlerInstance(null);
-        SignalConnect(EventMouseMotion(events), c, (void*)(delegate*<PlanetSelectState*, int, int, int, int, void>)&ckg);
-        SignalConnect(EventKeyDown(events), c, (void*)(delegate*<PlanetSelectState*, KeyCode, KeyModifier, bool, void>)&cke);
-        SignalConnect(EventMouseButtonDown(events), c, (void*)(delegate*<PlanetSelectState*, MouseButton, int, int, void>)&PlanetSelectStateOnMouseDown);
         return c;
     }
 
@@ -42,11 +38,19 @@ internal unsafe partial class Module1
         *(sbyte*)((nint)planet + 76) = 0;
         TimerCreate((Timer*)((nint)planet + 80));
         VectorPushBack((void*)((nint)c + 168), &planet, 4u);
-        SignalConnect(EventMouseMotion(EventHandlerInstance(null)), planet, (void*)(delegate*<Planet*, int, int, int, int, void>)&cjy);
     }
 
+    /// <summary>Connects the handlers to the EventHandler: the state's, then each planet's.</summary>
     internal static unsafe void PlanetSelectStateInitialize(PlanetSelectState* c)
     {
+        NAS2D.EventHandler* events = EventHandlerInstance(null);
+        SignalConnect(EventMouseMotion(events), c, (void*)(delegate*<PlanetSelectState*, int, int, int, int, void>)&ckg);
+        SignalConnect(EventKeyDown(events), c, (void*)(delegate*<PlanetSelectState*, KeyCode, KeyModifier, bool, void>)&cke);
+        SignalConnect(EventMouseButtonDown(events), c, (void*)(delegate*<PlanetSelectState*, MouseButton, int, int, void>)&PlanetSelectStateOnMouseDown);
+        for (int planet = *(int*)((nint)c + 168); planet != *(int*)((nint)c + 172); planet += 4)
+        {
+            SignalConnect(EventMouseMotion(events), (void*)*(int*)planet, (void*)(delegate*<Planet*, int, int, int, int, void>)&cjy);
+        }
     }
 
     /// <summary>A left click on a hovered planet makes a new GameState the next state.</summary>

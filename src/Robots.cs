@@ -5,11 +5,13 @@
 /// </summary>
 internal unsafe partial class Module1
 {
+    internal static readonly string[] RobotNames = { "Robodigger", "Robodozer", "Robominer" };
+
     internal static unsafe Robot* RobotCreate(RobotPool.RobotType type)
     {
         Robot* r = (Robot*)@new(176u);
         ConstructString((std.am*)((nint)r + 4));
-        AssignString((std.am*)((nint)r + 4), type == RobotPool.RobotType.ROBO_DIGGER ? "Robodigger" : type == RobotPool.RobotType.ROBO_DOZER ? "Robodozer" : "Robominer");
+        AssignString((std.am*)((nint)r + 4), RobotNames[(int)type]);
         cpc((std.at*)((nint)r + 132));
         cpc((std.at*)((nint)r + 152));
         cpc((std.at*)((nint)r + 160));

@@ -197,7 +197,6 @@ internal unsafe partial class Module1
 
     internal static unsafe void RendererDrawText(Renderer* renderer, string text, float x, float y)
     {
-        Draw("text", x, y);
-        Console.Out.WriteLine("  " + text);
+        Draw("text", x, y, text);
     }
 }

@@ -25,12 +25,13 @@ internal unsafe partial class Module1
         return new string((sbyte*)*(int*)&data, 0, *(int*)((byte*)text + 16));
     }
 
-    internal static void Draw(string call, params float[] values)
+    /// <summary>One line: the call, its numbers, then any text.</summary>
+    internal static void Draw(string call, float x, float y, params object[] values)
     {
-        string line = call;
-        foreach (float value in values)
+        string line = call + " " + x.ToString(CultureInfo.InvariantCulture) + " " + y.ToString(CultureInfo.InvariantCulture);
+        foreach (object value in values)
         {
-            line += " " + value.ToString(CultureInfo.InvariantCulture);
+            line += " " + Convert.ToString(value, CultureInfo.InvariantCulture);
         }
         Console.Out.WriteLine(line);
     }

@@ -151,15 +151,6 @@ internal unsafe partial class Module1
         return connections;
     }
 
-    internal static unsafe void SignalDestroy(void* signal)
-    {
-        int head = *(int*)signal;
-        cpn((gu*)signal, (hi*)Node(head)[1]);
-        cdt((hi*)head, 1u);
-        *(int*)signal = 0;
-        *((int*)signal + 1) = 0;
-    }
-
     /// <summary>Task complete: (object, Robot*).</summary>
     internal static unsafe void cpf(Gallant.fj* signal, Robot* robot)
     {

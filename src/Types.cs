@@ -33,10 +33,10 @@ using System.Runtime.InteropServices;
     internal enum ProductionType { PRODUCTION_NONE, PRODUCTION_DIGGER, PRODUCTION_DOZER, PRODUCTION_MINER }
 }
 [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct ProductionCost { }
-[StructLayout(LayoutKind.Sequential, Size = 172)] internal struct Robot { }
-[StructLayout(LayoutKind.Sequential, Size = 172)] internal struct Robodozer { }
-[StructLayout(LayoutKind.Sequential, Size = 172)] internal struct Robodigger { }
-[StructLayout(LayoutKind.Sequential, Size = 172)] internal struct Robominer { }
+[StructLayout(LayoutKind.Sequential, Size = 176)] internal struct Robot { }
+[StructLayout(LayoutKind.Sequential, Size = 176)] internal struct Robodozer { }
+[StructLayout(LayoutKind.Sequential, Size = 176)] internal struct Robodigger { }
+[StructLayout(LayoutKind.Sequential, Size = 176)] internal struct Robominer { }
 [StructLayout(LayoutKind.Sequential, Size = 36)] internal struct RobotPool
 {
     internal enum RobotType { ROBO_DIGGER, ROBO_DOZER, ROBO_MINER }

@@ -27,7 +27,7 @@ internal unsafe partial class Module1
 
     internal static partial bool IsPointInRect(int p0, int p1, int p2, int p3, int p4, int p5)
     {
-        return p0 >= p2 && p0 <= p2 + p4 && p1 >= p3 && p1 <= p3 + p5;
+        return p0 >= p2 && p0 < p2 + p4 && p1 >= p3 && p1 < p3 + p5;
     }
 
     internal static unsafe partial float RectanglefX(NAS2D.Rectangle_2df* p0)

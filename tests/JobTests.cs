@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>Each job from the start, as a user types it: the state loop reads the lines, the frames are read back.</summary>
 public unsafe class JobTests
 {

@@ -250,13 +250,7 @@ internal unsafe partial class Module1
     internal static unsafe void RobotStartTask(GameState* c, Robot* r, int turns, Tile* tile, int x, int y, int depth)
     {
         cpa(r, turns);
-        int* entry = stackalloc int[5];
-        entry[0] = (int)r;
-        entry[1] = (int)tile;
-        entry[2] = depth;
-        entry[3] = x;
-        entry[4] = y;
-        VectorPushBack((void*)((nint)c + 52), entry, 20u);
+        PositionedPush((void*)((nint)c + 52), r, tile, x, y, depth);
         SignalConnect((void*)((nint)r + 152), c, (void*)(delegate*<GameState*, Robot*, void>)&GameStateOnRobotTaskComplete);
         SignalConnect((void*)((nint)r + 132), c, (void*)(delegate*<GameState*, Thing*, void>)&GameStateOnRobotDie);
         RobotsGridFill(c);

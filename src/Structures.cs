@@ -112,16 +112,22 @@ internal unsafe partial class Module1
         *(int*)manager = *(int*)((nint)manager + 4) = *(int*)((nint)manager + 8) = 0;
     }
 
-    /// <summary>Hands the structure to the manager and puts it on its tile.</summary>
-    internal static unsafe void StructureManagerAdd(StructureManager* manager, Structure* s, Tile* tile, int x, int y, int depth)
+    /// <summary>Appends (thing, TilePositionInfo) to a vector of such 20-byte entries.</summary>
+    internal static unsafe void PositionedPush(void* vector, void* thing, Tile* tile, int x, int y, int depth)
     {
         int* entry = stackalloc int[5];
-        entry[0] = (int)s;
+        entry[0] = (int)thing;
         entry[1] = (int)tile;
         entry[2] = depth;
         entry[3] = x;
         entry[4] = y;
-        cns((std.ja*)manager, (std.jb*)entry);
+        cns((std.ja*)vector, (std.jb*)entry);
+    }
+
+    /// <summary>Hands the structure to the manager and puts it on its tile.</summary>
+    internal static unsafe void StructureManagerAdd(StructureManager* manager, Structure* s, Tile* tile, int x, int y, int depth)
+    {
+        PositionedPush(manager, s, tile, x, y, depth);
         *(int*)((nint)tile + 4) = (int)s;
     }
 

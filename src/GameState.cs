@@ -25,12 +25,6 @@ internal unsafe partial class Module1
         ResourcesConstruct((Resources*)((nint)c + 952));
         ResourcesConstruct((Resources*)((nint)c + 1024));
         ResourcesConstruct((Resources*)((nint)c + 1096));
-        for (int i = 0; i < 8; i++)
-        {
-            ((double*)((nint)c + 952))[i] = i < 4 ? 100d : 50d;
-        }
-        *(int*)((nint)c + 1016) = 100;
-        *(int*)((nint)c + 1020) = 50;
         PointSet((Point_2d*)((nint)c + 820), 8, 6);
         StructureManagerAdd((StructureManager*)((nint)c + 860), StructureCreate(KindCommandCenter, 0), cuc((TileMap*)((nint)c + 228), 8, 6, 0), 8, 6, 0);
 

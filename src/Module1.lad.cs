@@ -148,18 +148,18 @@ internal partial class Module1
 	internal unsafe static void cgr(GameState* c)
 	{
 		bxh(c);
-		// Snapshot of the totals at 952, taken before cmv changes them.
+		// Snapshot of the totals at 952, taken before the turn changes them.
 		Resources* ptr = (Resources*)((nint)c + 1024);
 		cdy(ptr, (Resources*)((nint)c + 952));
 		StructureManager* ptr2 = (StructureManager*)((nint)c + 860);
 		cmv(ptr2);
-		Resources* ptr3 = (Resources*)((nint)c + 1096);
-		cdy(ptr3, (Resources*)((nint)c + 952));
-		// 1096 becomes the change cmv made, current minus snapshot. Example: 100 before and 120
-		// after gives 20. It must run before cmw, or cmw's changes would be counted too.
-		cdz(ptr3, ptr);
 		bxy(c);
 		cmw(ptr2, (Resources*)((nint)c + 952));
+		Resources* ptr3 = (Resources*)((nint)c + 1096);
+		cdy(ptr3, (Resources*)((nint)c + 952));
+		// 1096 becomes the change the turn made, current minus snapshot. Example: 100 before and 120
+		// after gives 20. It runs after cmw, so cmw's changes are counted.
+		cdz(ptr3, ptr);
 		bxx(c);
 		Point_2d* ptr4 = (Point_2d*)((nint)c + 820);
 		int num = *PointY(ptr4);

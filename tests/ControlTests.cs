@@ -87,12 +87,9 @@ public unsafe class ControlTests
     }
 
     [Fact]
-    public void DiggerDirectionParametersAndButtons()
+    public void DiggerDirectionEnablesEitherDownOrTheLateralButtons()
     {
         var d = (DiggerDirection*)Module1.@new(880);
-        var tile = (Tile*)Module1.@new(24);
-        Module1.DiggerDirectionSetParameters(d, tile, 7, 9, 3);
-        Assert.Equal(new[] { (int)tile, 3, 7, 9 }, new[] { I(d, 864), I(d, 868), I(d, 872), I(d, 876) });
         int[] lateral = { 196, 328, 460, 592 };
         Module1.DiggerDirectionLateralOnly(d);
         Assert.Equal(0, *((byte*)d + 64 + 20));

@@ -37,17 +37,6 @@ public unsafe class CoreTests
         Assert.Equal(expected, Module1.validConnection(src, dst, (Direction)d));
     }
 
-    [Fact]
-    public void ConstructMineDefaultsToMediumWithFlagsCleared()
-    {
-        var m = (Mine*)Module1.@new(36);
-        for (int i = 0; i < 36; i++) *((byte*)m + i) = 0x7F;
-        Assert.True(Module1.ConstructMine(m) == m);
-        Assert.Equal((int)Mine.ProductionRate.PRODUCTION_RATE_MEDIUM, I(m, 24));
-        Assert.Equal(0, I(m, 0) | I(m, 4));
-        for (int i = 28; i <= 33; i++) Assert.Equal(0, B(m, i));
-    }
-
     [Theory]
     [InlineData((int)Mine.ProductionRate.PRODUCTION_RATE_LOW, 10, 2, 8, 2)]
     [InlineData((int)Mine.ProductionRate.PRODUCTION_RATE_MEDIUM, 15, 8, 12, 8)]

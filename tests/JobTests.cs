@@ -38,13 +38,16 @@ public unsafe class JobTests
     [Fact]
     public void HoveredPlanetStepsEvery85MillisecondsAndClickGoesToTheGame()
     {
-        string[] f = Play("move 150 190\nwait 84\nwait 1\nwait 100\nmove 0 0\nwait 100\ndown left 150 190\nmove 150 190\ndown left 150 190\nwait 0\n");
+        string[] f = Play("move 150 190\nwait 84\nwait 1\nwait 100\nmove 0 0\nwait 100\nmove 0 0\nmove 204 246\nwait 85\nmove 97 137\nwait 100\n"
+            + "down left 150 190\nmove 150 190\ndown left 150 190\nwait 0\n");
         Assert.True(Shows(f[2], "subimage planets/planet_a.png 96 136 0 0 128 128"));
         Assert.True(Shows(f[3], "subimage planets/planet_a.png 96 136 128 0 128 128"));
         Assert.True(Shows(f[4], "subimage planets/planet_a.png 96 136 256 0 128 128") && Shows(f[4], "image ui/pointers/normal.png 142 186 1"));
         Assert.True(Shows(f[6], "subimage planets/planet_a.png 96 136 256 0 128 128") && Shows(f[6], "image ui/pointers/normal.png -8 -4 1"));
-        Assert.True(Shows(f[7], "subimage planets/planet_b.png 336 136 0 0 128 128"));
-        Assert.StartsWith("10\ntext 0 384 turn 0", f[10]);
+        Assert.True(Shows(f[9], "subimage planets/planet_a.png 96 136 384 0 128 128"));
+        Assert.True(Shows(f[11], "subimage planets/planet_a.png 96 136 384 0 128 128"));
+        Assert.True(Shows(f[12], "subimage planets/planet_b.png 336 136 0 0 128 128"));
+        Assert.StartsWith("15\ntext 0 384 turn 0", f[15]);
     }
 
     [Fact]
@@ -79,7 +82,7 @@ public unsafe class JobTests
         Assert.True(Shows(f[16], "text 288 192 Agridome building 1 connected"));
         Assert.True(Shows(f[16], "text 256 160 Tube operational disconnected"));
         Assert.True(Shows(f[16], "text 224 192 Tube operational connected"));
-        Assert.Contains("turn 5 depth 0 resources 100 100 100 100 50 46 50 50 energy 90 food 54", f[18]);
+        Assert.Contains("turn 5 depth 0 resources 0 0 0 0 0 -4 0 0 energy -10 food 4 change 0 0 0 0 0 -2 0 0 energy -5 food 2", f[18]);
     }
 
     [Fact]

@@ -144,7 +144,7 @@ internal unsafe partial class Module1
         *(float*)item = sheetX;
         *((float*)item + 1) = sheetY;
         AssignString((std.am*)((nint)item + 8), name);
-        VectorPushBack((void*)((nint)grid + 140), item, 32u);
+        VectorPushBack((void*)((nint)grid + 140), item, 32u, (void*)(delegate*<uint, IconGrid.IconGridItem*, bool, IconGrid.IconGridItem*>)&AllocateIconGridItems, (void*)(delegate*<IconGrid.IconGridItem*, uint, void>)&DeallocateIconGridItems);
         delete(item);
     }
 

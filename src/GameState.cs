@@ -20,7 +20,7 @@ internal unsafe partial class Module1
         }
         *(int*)c = (int)gameStateTable;
         RobotPoolConstruct((RobotPool*)((nint)c + 16), 2, 2, 1);
-        TileMapConstruct((TileMap*)((nint)c + 228), 16, 12, 5);
+        TileMapConstruct((TileMap*)((nint)c + 228), 16, 12, 2);
         StructureManagerConstruct((StructureManager*)((nint)c + 860));
         ResourcesConstruct((Resources*)((nint)c + 952));
         ResourcesConstruct((Resources*)((nint)c + 1024));
@@ -271,9 +271,8 @@ internal unsafe partial class Module1
         {
             if (e[0] == (int)r)
             {
-                System.Buffer.MemoryCopy(e, entry, 20, 20);
-                System.Buffer.MemoryCopy(e + 5, e, list[1] - (int)e, list[1] - (int)e - 20);
-                list[1] -= 20;
+                cog((std.jb*)entry, (std.jb*)e);
+                list[1] = (int)coa((std.jb*)(e + 5), (std.jb*)list[1], (std.jb*)e);
                 SignalDisconnect((void*)((nint)r + 152), c, (void*)(delegate*<GameState*, Robot*, void>)&GameStateOnRobotTaskComplete);
                 SignalDisconnect((void*)((nint)r + 132), c, (void*)(delegate*<GameState*, Thing*, void>)&GameStateOnRobotDie);
                 return true;

@@ -133,7 +133,7 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe void ImageDestroy(Image* p0);
+    internal static unsafe partial void ImageDestroy(Image* p0);
 
     /// <summary>
     /// p0 is the storage the value is built in. If that storage is inside a managed object, it must

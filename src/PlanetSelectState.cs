@@ -37,7 +37,7 @@ internal unsafe partial class Module1
         PointSet((Point_2d*)((nint)planet + 64), x, y);
         *(sbyte*)((nint)planet + 76) = 0;
         TimerCreate((Timer*)((nint)planet + 80));
-        VectorPushBack((void*)((nint)c + 168), &planet, 4u);
+        VectorPushBack((void*)((nint)c + 168), &planet, 4u, (void*)(delegate*<uint, Planet**, bool, Planet**>)&ckq, (void*)(delegate*<Planet**, uint, void>)&ckp);
     }
 
     /// <summary>Connects the handlers to the EventHandler: the state's, then each planet's.</summary>
@@ -81,11 +81,11 @@ internal unsafe partial class Module1
         for (int planet = *(int*)((nint)c + 168); planet != *(int*)((nint)c + 172); planet += 4)
         {
             EventsDisconnect((void*)*(int*)planet, 88u);
-            DestroyString((std.am*)(*(int*)planet + 4));
+            ImageDestroy((Image*)(*(int*)planet + 4));
             delete((void*)*(int*)planet);
         }
         ckh((std.ir*)((nint)c + 168));
-        DestroyString((std.am*)*(int*)((nint)c + 180));
+        ImageDestroy((Image*)*(int*)((nint)c + 180));
         delete((void*)*(int*)((nint)c + 180));
     }
 }

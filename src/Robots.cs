@@ -25,11 +25,20 @@ internal unsafe partial class Module1
         {
             ((int*)pool)[i] = 0;
         }
-        for (int i = 0; i < diggers + dozers + miners; i++)
+        for (int i = 0; i < diggers; i++)
         {
-            RobotPool.RobotType type = i < diggers ? RobotPool.RobotType.ROBO_DIGGER : i < diggers + dozers ? RobotPool.RobotType.ROBO_DOZER : RobotPool.RobotType.ROBO_MINER;
-            Robot* r = RobotCreate(type);
-            VectorPushBack((void*)((nint)pool + (type == RobotPool.RobotType.ROBO_MINER ? 0 : type == RobotPool.RobotType.ROBO_DIGGER ? 12 : 24)), &r, 4u);
+            Robot* r = RobotCreate(RobotPool.RobotType.ROBO_DIGGER);
+            VectorPushBack((void*)((nint)pool + 12), &r, 4u, (void*)(delegate*<uint, Robodigger**, bool, Robodigger**>)&Allocate, (void*)(delegate*<Robodigger**, uint, void>)&Deallocate);
+        }
+        for (int i = 0; i < dozers; i++)
+        {
+            Robot* r = RobotCreate(RobotPool.RobotType.ROBO_DOZER);
+            VectorPushBack((void*)((nint)pool + 24), &r, 4u, (void*)(delegate*<uint, Robodozer**, bool, Robodozer**>)&Allocate, (void*)(delegate*<Robodozer**, uint, void>)&Deallocate);
+        }
+        for (int i = 0; i < miners; i++)
+        {
+            Robot* r = RobotCreate(RobotPool.RobotType.ROBO_MINER);
+            VectorPushBack((void*)pool, &r, 4u, (void*)(delegate*<uint, Robominer**, bool, Robominer**>)&Allocate, (void*)(delegate*<Robominer**, uint, void>)&Deallocate);
         }
     }
 

@@ -188,10 +188,9 @@ internal unsafe partial class Module1
         for (int i = 0; i < StructureCount(c); i++)
         {
             Structure* s = (Structure*)StructureEntry(c, i)[0];
-            Factory.ProductionType product = (Factory.ProductionType)(*(int*)((nint)s + 464));
-            if (*(int*)((nint)s + 128) == KindFactory && *(int*)((nint)s + 448) == 1 && product != Factory.ProductionType.PRODUCTION_NONE && --*(int*)((nint)s + 468) <= 0)
+            if (*(int*)((nint)s + 128) == KindFactory && *(int*)((nint)s + 448) == 1 && *(int*)((nint)s + 464) != (int)Factory.ProductionType.PRODUCTION_NONE && --*(int*)((nint)s + 468) <= 0)
             {
-                FactoryProductionComplete((Factory*)s, product);
+                FactoryProductionComplete((Factory*)s, (Factory.ProductionType)(*(int*)((nint)s + 464)));
                 *(int*)((nint)s + 464) = (int)Factory.ProductionType.PRODUCTION_NONE;
             }
         }

@@ -28,7 +28,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 464)] internal struct Agridome { }
 [StructLayout(LayoutKind.Sequential, Size = 464)] internal struct AirShaft { }
 [StructLayout(LayoutKind.Sequential, Size = 464)] internal struct CHAP { }
-[StructLayout(LayoutKind.Sequential, Size = 480)] internal struct Factory
+[StructLayout(LayoutKind.Sequential, Size = 488)] internal struct Factory
 {
     internal enum ProductionType { PRODUCTION_NONE, PRODUCTION_DIGGER, PRODUCTION_DOZER, PRODUCTION_MINER }
 }
@@ -42,7 +42,7 @@ using System.Runtime.InteropServices;
     internal enum RobotType { ROBO_DIGGER, ROBO_DOZER, ROBO_MINER }
 }
 [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct Tile { }
-[StructLayout(LayoutKind.Sequential, Size = 400)] internal struct TileMap { }
+[StructLayout(LayoutKind.Sequential, Size = 592)] internal struct TileMap { }
 [StructLayout(LayoutKind.Sequential, Size = 92)] internal struct StructureManager { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct GraphWalker { }
 [StructLayout(LayoutKind.Sequential, Size = 88)] internal struct Planet { }

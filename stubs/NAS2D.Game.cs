@@ -187,6 +187,11 @@ internal unsafe partial class Module1
         return p0;
     }
 
+    internal static unsafe partial void ImageDestroy(Image* p0)
+    {
+        DestroyString((std.am*)p0);
+    }
+
     internal static unsafe void ImageLoad(Image* image, string name)
     {
         std.am* text = StringCreate(name);

@@ -6,23 +6,32 @@ using std;
 
 internal unsafe partial class Module1
 {
-    /// <summary>push_back for a vector of elementSize-byte elements, growing its storage by half.</summary>
-    internal static unsafe void VectorPushBack(void* vector, void* value, uint elementSize)
+    /// <summary>
+    /// push_back for a vector of elementSize-byte elements, growing its storage by half through
+    /// allocate (count, hint, aligned) and deallocate (block, count), the element type's allocator
+    /// counting in elements; without them, through the char allocator counting in bytes.
+    /// </summary>
+    internal static unsafe void VectorPushBack(void* vector, void* value, uint elementSize, void* allocate = null, void* deallocate = null)
     {
         int* slots = (int*)vector;
         if (slots[1] == slots[2])
         {
             uint size = (uint)(slots[1] - slots[0]);
-            uint capacity = size + (size / elementSize / 2u + 1u) * elementSize;
-            sbyte* storage = Allocate(capacity, (sbyte*)null, true);
+            uint count = size / elementSize + size / elementSize / 2u + 1u;
+            uint capacity = count * elementSize;
+            void* storage = allocate == null ? Allocate(capacity, (sbyte*)null, true) : ((delegate*<uint, void*, bool, void*>)allocate)(count, null, true);
             Buffer.MemoryCopy((void*)slots[0], storage, capacity, size);
-            if (slots[0] != 0)
+            if (slots[0] != 0 && deallocate == null)
             {
                 Deallocate((sbyte*)slots[0], size);
             }
+            else if (slots[0] != 0)
+            {
+                ((delegate*<void*, uint, void>)deallocate)((void*)slots[0], size / elementSize);
+            }
             slots[0] = (int)storage;
-            slots[1] = (int)(storage + size);
-            slots[2] = (int)(storage + capacity);
+            slots[1] = (int)storage + (int)size;
+            slots[2] = (int)storage + (int)capacity;
         }
         Buffer.MemoryCopy(value, (void*)slots[1], elementSize, elementSize);
         slots[1] += (int)elementSize;

@@ -116,13 +116,13 @@ public unsafe class JobTests
     {
         string pickDigger = "down left 150 570\nmove 5 405\ndown left 5 405\n";
         string[] f = Play(ChoosePlanet + pickDigger + "down left 130 130\ndown left 550 95\ndown left 550 35\n" + EndTurn + EndTurn + EndTurn
-            + "key 1\n" + pickDigger + "down left 130 130\ndown left 550 95\n" + EndTurn + EndTurn + EndTurn);
+            + "key 1\n" + pickDigger + "down left 130 130\ndown left 550 95\n" + EndTurn + EndTurn + EndTurn + "key 2\n");
         Assert.True(Shows(f[6], "text 540 0 Digger Direction at 4 4 depth 0") && Shows(f[6], "text 548 90 button east disabled") && Shows(f[6], "text 548 30 button down"));
         Assert.True(Shows(f[7], "text 540 0 Digger Direction at 4 4 depth 0"));
         Assert.True(Shows(f[8], "text 128 128 Robodigger working 3") && !f[8].Contains("Digger Direction"));
         Assert.True(Shows(f[12], "text 128 128 dug"));
         Assert.True(Shows(f[16], "text 548 30 button down disabled") && Shows(f[16], "text 548 90 button east"));
-        Assert.True(Shows(f[20], "text 160 128 dug"));
+        Assert.True(Shows(f[20], "text 160 128 dug") && f[21].Contains("depth 1 resources"));
     }
 
     [Fact]

@@ -21,13 +21,16 @@ internal unsafe partial class Module1
             uint capacity = count * elementSize;
             void* storage = allocate == null ? Allocate(capacity, (sbyte*)null, true) : ((delegate*<uint, void*, bool, void*>)allocate)(count, null, true);
             Buffer.MemoryCopy((void*)slots[0], storage, capacity, size);
-            if (slots[0] != 0 && deallocate == null)
+            if (slots[0] != 0)
             {
-                Deallocate((sbyte*)slots[0], size);
-            }
-            else if (slots[0] != 0)
-            {
-                ((delegate*<void*, uint, void>)deallocate)((void*)slots[0], size / elementSize);
+                if (deallocate == null)
+                {
+                    Deallocate((sbyte*)slots[0], size);
+                }
+                else
+                {
+                    ((delegate*<void*, uint, void>)deallocate)((void*)slots[0], size / elementSize);
+                }
             }
             slots[0] = (int)storage;
             slots[1] = (int)storage + (int)size;

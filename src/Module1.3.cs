@@ -928,7 +928,7 @@ internal partial class Module1 {
 							}
 							*(int*)__pexit_list_size = (int)(currentCount + growCount);
 						} catch (OutOfMemoryException) {
-							IntPtr newSize = new IntPtr(*(int*)__pexit_list_size * 4 + 8);
+							IntPtr newSize = new IntPtr(*(int*)__pexit_list_size * 4 + 16);
 							IntPtr oldBlock = new IntPtr((void*)begin);
 							IntPtr newBlock = Marshal.ReAllocHGlobal(oldBlock, newSize);
 							end = (void*)((nint)newBlock.ToPointer() - (nint)begin + (nint)end);

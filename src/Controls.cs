@@ -39,27 +39,27 @@ internal unsafe partial class Module1
         bkd(str, chars, (uint)text.Length);
     }
 
-    internal static unsafe Rectangle_2df* cya(Control* c)
+    internal static unsafe Rectangle_2df* ControlRect(Control* c)
     {
         return (Rectangle_2df*)((nint)c + 4);
     }
 
-    internal static unsafe void cyb(Control* c, bool enabled)
+    internal static unsafe void ControlEnabled(Control* c, bool enabled)
     {
         *(sbyte*)((nint)c + 20) = (sbyte)(enabled ? 1 : 0);
     }
 
-    internal static unsafe bool cyb(Control* c)
+    internal static unsafe bool ControlEnabled(Control* c)
     {
         return *(sbyte*)((nint)c + 20) != 0;
     }
 
-    internal static unsafe void cyc(Control* c, bool visible)
+    internal static unsafe void ControlVisible(Control* c, bool visible)
     {
         *(sbyte*)((nint)c + 21) = (sbyte)(visible ? 1 : 0);
     }
 
-    internal static unsafe bool cyc(Control* c)
+    internal static unsafe bool ControlVisible(Control* c)
     {
         return *(sbyte*)((nint)c + 21) != 0;
     }
@@ -67,26 +67,26 @@ internal unsafe partial class Module1
     /// <summary>Visible, and so are the controls it sits in.</summary>
     internal static unsafe bool ControlShown(Control* c)
     {
-        return c == null || (cyc(c) && ControlShown((Control*)*(int*)((nint)c + 48)));
+        return c == null || (ControlVisible(c) && ControlShown((Control*)*(int*)((nint)c + 48)));
     }
 
     internal static unsafe bool ControlContains(Control* c, int x, int y)
     {
-        Rectangle_2df* rect = cya(c);
+        Rectangle_2df* rect = ControlRect(c);
         return ControlShown(c) && IsPointInRect(x, y, (int)RectanglefX(rect), (int)RectanglefY(rect), (int)RectanglefWidth(rect), (int)RectanglefHeight(rect));
     }
 
     internal static unsafe void ControlDrawText(Control* c, string text)
     {
-        RendererDrawText(byh(), text, RectanglefX(cya(c)), RectanglefY(cya(c)));
+        RendererDrawText(RendererInstance(null), text, RectanglefX(ControlRect(c)), RectanglefY(ControlRect(c)));
     }
 
-    internal static unsafe void cxc(Button* b, bool pressed)
+    internal static unsafe void ButtonSetPressed(Button* b, bool pressed)
     {
         *(sbyte*)((nint)b + 52) = (sbyte)(pressed ? 1 : 0);
     }
 
-    internal static unsafe bool cxd(Button* b)
+    internal static unsafe bool ButtonPressed(Button* b)
     {
         return *(sbyte*)((nint)b + 52) != 0;
     }
@@ -97,7 +97,7 @@ internal unsafe partial class Module1
         ControlConstruct((Control*)b, parent, text, x, y, 64f, 24f);
         *(sbyte*)((nint)b + 52) = 0;
         *(sbyte*)((nint)b + 53) = (sbyte)(toggles ? 1 : 0);
-        cpc((std.at*)((nint)b + 56));
+        TreeConstruct((std.at*)((nint)b + 56));
         SignalConnect((void*)((nint)b + 56), target, handler);
         SignalConnect(EventMouseButtonDown(EventHandlerInstance(null)), b, (void*)(delegate*<Button*, MouseButton, int, int, void>)&ButtonOnMouseDown);
     }
@@ -105,13 +105,13 @@ internal unsafe partial class Module1
     /// <summary>A left click inside a shown, enabled button toggles it (if it toggles) and emits its click.</summary>
     internal static unsafe void ButtonOnMouseDown(Button* b, MouseButton button, int x, int y)
     {
-        if (button == MouseButton.BUTTON_LEFT && cyb((Control*)b) && ControlContains((Control*)b, x, y))
+        if (button == MouseButton.BUTTON_LEFT && ControlEnabled((Control*)b) && ControlContains((Control*)b, x, y))
         {
             if (*(sbyte*)((nint)b + 53) != 0)
             {
-                cxc(b, !cxd(b));
+                ButtonSetPressed(b, !ButtonPressed(b));
             }
-            cph((Gallant.ar*)((nint)b + 56));
+            SignalEmit((Gallant.ar*)((nint)b + 56));
         }
     }
 
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
     {
         if (ControlShown((Control*)b))
         {
-            ControlDrawText((Control*)b, "button " + ManagedString((std.am*)((nint)b + 24)) + (cxd(b) ? " pressed" : "") + (cyb((Control*)b) ? "" : " disabled"));
+            ControlDrawText((Control*)b, "button " + ManagedString((std.am*)((nint)b + 24)) + (ButtonPressed(b) ? " pressed" : "") + (ControlEnabled((Control*)b) ? "" : " disabled"));
         }
     }
 
@@ -129,7 +129,7 @@ internal unsafe partial class Module1
         ControlConstruct((Control*)grid, parent, "", x, y, width, height);
         IconGridConstruct(grid);
         ImageLoad((Image*)((nint)grid + 68), "ui/icons.png");
-        cpc((std.at*)((nint)grid + 152));
+        TreeConstruct((std.at*)((nint)grid + 152));
         SignalConnect((void*)((nint)grid + 152), target, handler);
         IconGridSetIconSize(grid, 32);
         IconGridSetIconMargin(grid, 4);
@@ -168,7 +168,7 @@ internal unsafe partial class Module1
             if (index >= 0)
             {
                 IconGridSetSelection(grid, index);
-                cph((Gallant.ar*)((nint)grid + 152));
+                SignalEmit((Gallant.ar*)((nint)grid + 152));
             }
         }
     }
@@ -184,14 +184,14 @@ internal unsafe partial class Module1
         for (int i = 0; i < IconGridCount(grid); i++)
         {
             float* item = (float*)(*(int*)((nint)grid + 140) + i * 32);
-            float x = RectanglefX(cya((Control*)grid)) + i % columns * cell;
-            float y = RectanglefY(cya((Control*)grid)) + i / columns * cell;
-            RendererDrawSubImage(byh(), (Image*)((nint)grid + 68), x, y, item[0], item[1], 32f, 32f);
-            RendererDrawText(byh(), "item " + IconGridItemName(grid, i) + (*(int*)((nint)grid + 52) == i ? " hover" : "") + (*(int*)((nint)grid + 56) == i ? " selected" : ""), x, y);
+            float x = RectanglefX(ControlRect((Control*)grid)) + i % columns * cell;
+            float y = RectanglefY(ControlRect((Control*)grid)) + i / columns * cell;
+            RendererDrawSubImage(RendererInstance(null), (Image*)((nint)grid + 68), x, y, item[0], item[1], 32f, 32f);
+            RendererDrawText(RendererInstance(null), "item " + IconGridItemName(grid, i) + (*(int*)((nint)grid + 52) == i ? " hover" : "") + (*(int*)((nint)grid + 56) == i ? " selected" : ""), x, y);
         }
     }
 
-    internal static unsafe void djh(IconGrid* grid)
+    internal static unsafe void IconGridClearSelection(IconGrid* grid)
     {
         *(int*)((nint)grid + 56) = -1;
     }

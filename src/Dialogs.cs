@@ -17,7 +17,7 @@ internal unsafe partial class Module1
         ButtonConstruct((Button*)((nint)dialog + 328), (Control*)dialog, "east", 548f, 90f, false, dialog, (void*)(delegate*<DiggerDirection*, void>)&DiggerDirectionOnEastPressed);
         ButtonConstruct((Button*)((nint)dialog + 460), (Control*)dialog, "south", 548f, 120f, false, dialog, (void*)(delegate*<DiggerDirection*, void>)&DiggerDirectionOnSouthPressed);
         ButtonConstruct((Button*)((nint)dialog + 592), (Control*)dialog, "west", 548f, 150f, false, dialog, (void*)(delegate*<DiggerDirection*, void>)&DiggerDirectionOnWestPressed);
-        cpc((std.at*)((nint)dialog + 856));
+        TreeConstruct((std.at*)((nint)dialog + 856));
         SignalConnect((void*)((nint)dialog + 856), game, (void*)(delegate*<GameState*, DiggerDirection.DiggerSelection, TilePositionInfo*, void>)&GameStateOnDiggerSelection);
         DialogConnect(dialog, (void*)(delegate*<DiggerDirection*, MouseButton, int, int, void>)&DiggerDirectionOnMouseDown, (void*)(delegate*<DiggerDirection*, MouseButton, int, int, void>)&DiggerDirectionOnMouseUp);
     }
@@ -30,7 +30,7 @@ internal unsafe partial class Module1
 
     internal static unsafe void DiggerDirectionDraw(DiggerDirection* dialog)
     {
-        if (cyc((Control*)dialog))
+        if (ControlVisible((Control*)dialog))
         {
             int* position = (int*)((nint)dialog + 864);
             ControlDrawText((Control*)dialog, "Digger Direction at " + position[2] + " " + position[3] + " depth " + position[1]);
@@ -46,7 +46,7 @@ internal unsafe partial class Module1
         ControlConstruct((Control*)dialog, null, "Factory Production", 540f, 220f, 240f, 120f);
         IconGrid* grid = (IconGrid*)((nint)dialog + 152);
         IconGridCreate(grid, (Control*)dialog, 540f, 240f, 240f, 80f, dialog, (void*)(delegate*<FactoryProduction*, void>)&FactoryProductionOnProductionSelected);
-        cyc((Control*)grid, true);
+        ControlVisible((Control*)grid, true);
         FactoryProductionConstruct(dialog);
         DialogConnect(dialog, (void*)(delegate*<FactoryProduction*, MouseButton, int, int, void>)&FactoryProductionOnMouseDown, (void*)(delegate*<FactoryProduction*, MouseButton, int, int, void>)&FactoryProductionOnMouseUp);
     }
@@ -62,7 +62,7 @@ internal unsafe partial class Module1
         {
             IconGridAddItem(grid, ((Factory.ProductionType)(*(int*)type)).ToString(), (*(int*)type - 1) * 32f, 96f);
         }
-        cyc((Control*)dialog, true);
+        ControlVisible((Control*)dialog, true);
     }
 
     /// <summary>The picked production type becomes the factory's, with its turns; the dialog closes.</summary>
@@ -74,12 +74,12 @@ internal unsafe partial class Module1
         *(int*)((nint)dialog + 68) = type;
         *(int*)((nint)factory + 464) = type;
         *(int*)((nint)factory + 468) = 2 + type;
-        cyc((Control*)dialog, false);
+        ControlVisible((Control*)dialog, false);
     }
 
     internal static unsafe void FactoryProductionDraw(FactoryProduction* dialog)
     {
-        if (cyc((Control*)dialog))
+        if (ControlVisible((Control*)dialog))
         {
             ControlDrawText((Control*)dialog, "Factory Production " + (Factory.ProductionType)(*(int*)((nint)dialog + 68)));
             IconGridDraw((IconGrid*)((nint)dialog + 152));
@@ -99,12 +99,12 @@ internal unsafe partial class Module1
         *(int*)((nint)dialog + 68) = x;
         *(int*)((nint)dialog + 72) = y;
         *(int*)((nint)dialog + 76) = depth;
-        cyc((Control*)dialog, true);
+        ControlVisible((Control*)dialog, true);
     }
 
     internal static unsafe void TileInspectorDraw(TileInspector* dialog)
     {
-        if (!cyc((Control*)dialog))
+        if (!ControlVisible((Control*)dialog))
         {
             return;
         }

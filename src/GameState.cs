@@ -26,14 +26,14 @@ internal unsafe partial class Module1
         ResourcesConstruct((Resources*)((nint)c + 1024));
         ResourcesConstruct((Resources*)((nint)c + 1096));
         PointSet((Point_2d*)((nint)c + 820), 8, 6);
-        StructureManagerAdd((StructureManager*)((nint)c + 860), StructureCreate(KindCommandCenter, 0), cuc((TileMap*)((nint)c + 228), 8, 6, 0), 8, 6, 0);
+        StructureManagerAdd((StructureManager*)((nint)c + 860), StructureCreate(KindCommandCenter, 0), TileMapGetTile((TileMap*)((nint)c + 228), 8, 6, 0), 8, 6, 0);
 
         ButtonConstruct((Button*)((nint)c + 1252), null, "structures", 0f, 560f, true, c, (void*)(delegate*<GameState*, void>)&StructuresButtonClicked);
-        cyb((Control*)((nint)c + 1252), false);
-        ButtonConstruct((Button*)((nint)c + 1384), null, "tubes", 72f, 560f, true, c, (void*)(delegate*<GameState*, void>)&cgl);
-        ButtonConstruct((Button*)((nint)c + 1516), null, "robots", 144f, 560f, true, c, (void*)(delegate*<GameState*, void>)&cgm);
-        ButtonConstruct((Button*)((nint)c + 1648), null, "connections", 216f, 560f, true, c, (void*)(delegate*<GameState*, void>)&cgj);
-        ButtonConstruct((Button*)((nint)c + 1780), null, "turns", 288f, 560f, false, c, (void*)(delegate*<GameState*, void>)&cgr);
+        ControlEnabled((Control*)((nint)c + 1252), false);
+        ButtonConstruct((Button*)((nint)c + 1384), null, "tubes", 72f, 560f, true, c, (void*)(delegate*<GameState*, void>)&TubesButtonClicked);
+        ButtonConstruct((Button*)((nint)c + 1516), null, "robots", 144f, 560f, true, c, (void*)(delegate*<GameState*, void>)&RobotsButtonClicked);
+        ButtonConstruct((Button*)((nint)c + 1648), null, "connections", 216f, 560f, true, c, (void*)(delegate*<GameState*, void>)&ConnectionsButtonClicked);
+        ButtonConstruct((Button*)((nint)c + 1780), null, "turns", 288f, 560f, false, c, (void*)(delegate*<GameState*, void>)&TurnsButtonClicked);
 
         IconGridCreate((IconGrid*)((nint)c + 2044), null, 0f, 400f, 400f, 110f, c, (void*)(delegate*<GameState*, void>)&GameStateOnStructureSelected);
         IconGridCreate((IconGrid*)((nint)c + 2204), null, 0f, 400f, 400f, 110f, c, (void*)(delegate*<GameState*, void>)&GameStateOnRobotSelected);
@@ -77,36 +77,36 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Grids and dialogs hidden, the picker buttons released.</summary>
-    internal static unsafe void cgf(GameState* c)
+    internal static unsafe void GameStateHideUi(GameState* c)
     {
-        cyc((Control*)((nint)c + 2044), false);
-        cyc((Control*)((nint)c + 2204), false);
-        cyc((Control*)((nint)c + 2364), false);
-        cyc((Control*)((nint)c + 2524), false);
-        cyc((Control*)((nint)c + 3404), false);
-        cyc((Control*)((nint)c + 3724), false);
-        cxc((Button*)((nint)c + 1252), false);
-        cxc((Button*)((nint)c + 1384), false);
-        cxc((Button*)((nint)c + 1516), false);
+        ControlVisible((Control*)((nint)c + 2044), false);
+        ControlVisible((Control*)((nint)c + 2204), false);
+        ControlVisible((Control*)((nint)c + 2364), false);
+        ControlVisible((Control*)((nint)c + 2524), false);
+        ControlVisible((Control*)((nint)c + 3404), false);
+        ControlVisible((Control*)((nint)c + 3724), false);
+        ButtonSetPressed((Button*)((nint)c + 1252), false);
+        ButtonSetPressed((Button*)((nint)c + 1384), false);
+        ButtonSetPressed((Button*)((nint)c + 1516), false);
     }
 
     internal static unsafe void StructuresButtonClicked(GameState* c)
     {
-        // Same pattern as cgl, for button 1252 and grid 2044.
+        // Same pattern as TubesButtonClicked, for button 1252 and grid 2044.
         Button* button = (Button*)((nint)c + 1252);
-        bool val = cxd(button);
-        cgf(c);
-        cxc(button, val);
-        cxc((Button*)((nint)c + 1384), false);
-        cxc((Button*)((nint)c + 1516), false);
+        bool val = ButtonPressed(button);
+        GameStateHideUi(c);
+        ButtonSetPressed(button, val);
+        ButtonSetPressed((Button*)((nint)c + 1384), false);
+        ButtonSetPressed((Button*)((nint)c + 1516), false);
         if (val)
         {
-            cyc((Control*)((nint)c + 2044), true);
+            ControlVisible((Control*)((nint)c + 2044), true);
         }
     }
 
     /// <summary>The structures that can be built, in kind order from the Agridome.</summary>
-    internal static unsafe void cgh(GameState* c)
+    internal static unsafe void StructuresGridFill(GameState* c)
     {
         IconGrid* grid = (IconGrid*)((nint)c + 2044);
         IconGridClear(grid);
@@ -129,7 +129,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static unsafe void bxh(GameState* c)
+    internal static unsafe void GameStateClearMode(GameState* c)
     {
         *(int*)((nint)c + 4) = 0;
         *(int*)((nint)c + 8) = 0;
@@ -183,13 +183,13 @@ internal unsafe partial class Module1
         {
             return;
         }
-        Tile* tile = cuc(map, tx, ty, depth);
-        Structure* s = cru(tile);
+        Tile* tile = TileMapGetTile(map, tx, ty, depth);
+        Structure* s = TileStructure(tile);
         if (button == MouseButton.BUTTON_RIGHT)
         {
-            cgg(c);
-            bxh(c);
-            cgf(c);
+            GameStateClearSelections(c);
+            GameStateClearMode(c);
+            GameStateHideUi(c);
             if (s != null && *(int*)((nint)s + 128) == KindFactory)
             {
                 FactoryProductionShow((FactoryProduction*)((nint)c + 3404), (Factory*)s);
@@ -214,10 +214,10 @@ internal unsafe partial class Module1
             }
             return;
         }
-        if (selected == (int)RobotPool.RobotType.ROBO_DIGGER && bqh(pool) != null)
+        if (selected == (int)RobotPool.RobotType.ROBO_DIGGER && RobotPoolGetDigger(pool) != null)
         {
             DiggerDirection* dialog = (DiggerDirection*)((nint)c + 2524);
-            cgf(c);
+            GameStateHideUi(c);
             DiggerDirectionSetParameters(dialog, tile, tx, ty, depth);
             if (depth == 0)
             {
@@ -227,23 +227,23 @@ internal unsafe partial class Module1
             {
                 DiggerDirectionLateralOnly(dialog);
             }
-            cyc((Control*)dialog, true);
+            ControlVisible((Control*)dialog, true);
         }
-        else if (selected == (int)RobotPool.RobotType.ROBO_DOZER && bqg(pool) != null)
+        else if (selected == (int)RobotPool.RobotType.ROBO_DOZER && RobotPoolGetDozer(pool) != null)
         {
-            RobotStartTask(c, (Robot*)bqg(pool), 2, tile, tx, ty, depth);
+            GameStateStartRobotTask(c, (Robot*)RobotPoolGetDozer(pool), 2, tile, tx, ty, depth);
         }
-        else if (selected == (int)RobotPool.RobotType.ROBO_MINER && bqi(pool) != null)
+        else if (selected == (int)RobotPool.RobotType.ROBO_MINER && RobotPoolGetMiner(pool) != null)
         {
-            RobotStartTask(c, (Robot*)bqi(pool), 4, tile, tx, ty, depth);
+            GameStateStartRobotTask(c, (Robot*)RobotPoolGetMiner(pool), 4, tile, tx, ty, depth);
         }
-        bxh(c);
+        GameStateClearMode(c);
     }
 
     /// <summary>Gives the robot a task at the tile and puts it in the robot list.</summary>
-    internal static unsafe void RobotStartTask(GameState* c, Robot* r, int turns, Tile* tile, int x, int y, int depth)
+    internal static unsafe void GameStateStartRobotTask(GameState* c, Robot* r, int turns, Tile* tile, int x, int y, int depth)
     {
-        cpa(r, turns);
+        RobotStartTask(r, turns);
         PositionedPush((void*)((nint)c + 52), r, tile, x, y, depth);
         SignalConnect((void*)((nint)r + 152), c, (void*)(delegate*<GameState*, Robot*, void>)&GameStateOnRobotTaskComplete);
         SignalConnect((void*)((nint)r + 132), c, (void*)(delegate*<GameState*, Thing*, void>)&GameStateOnRobotDie);
@@ -253,13 +253,13 @@ internal unsafe partial class Module1
     /// <summary>The digger's direction is picked: it starts its task at the dialog's tile.</summary>
     internal static unsafe void GameStateOnDiggerSelection(GameState* c, DiggerDirection.DiggerSelection selection, TilePositionInfo* position)
     {
-        cyc((Control*)((nint)c + 2524), false);
-        Robot* digger = (Robot*)bqh((RobotPool*)((nint)c + 16));
+        ControlVisible((Control*)((nint)c + 2524), false);
+        Robot* digger = (Robot*)RobotPoolGetDigger((RobotPool*)((nint)c + 16));
         if (digger != null)
         {
             *(int*)((nint)digger + 172) = (int)selection;
             int* p = (int*)position;
-            RobotStartTask(c, digger, 3, (Tile*)p[0], p[2], p[3], p[1]);
+            GameStateStartRobotTask(c, digger, 3, (Tile*)p[0], p[2], p[3], p[1]);
         }
     }
 
@@ -303,7 +303,7 @@ internal unsafe partial class Module1
             int depth = entry[2] + (direction == DiggerDirection.DiggerSelection.Down ? 1 : 0);
             if (TileMapContains(map, x, y, depth))
             {
-                *(sbyte*)((nint)cuc(map, x, y, depth) + 12) = 1;
+                *(sbyte*)((nint)TileMapGetTile(map, x, y, depth) + 12) = 1;
             }
         }
         RobotsGridFill(c);
@@ -317,7 +317,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Each robot on a task takes its turn through its kind's update.</summary>
-    internal static unsafe void bxx(GameState* c)
+    internal static unsafe void GameStateUpdateRobots(GameState* c)
     {
         int* list = (int*)((nint)c + 52);
         List<int> robots = new List<int>();
@@ -344,7 +344,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Marks what the walk from the structure at +820 reaches as connected.</summary>
-    internal static unsafe void bxy(GameState* c)
+    internal static unsafe void GameStateCheckConnections(GameState* c)
     {
         StructureManager* manager = (StructureManager*)((nint)c + 860);
         for (int i = 0; i < StructureCount(manager); i++)
@@ -359,7 +359,7 @@ internal unsafe partial class Module1
 
     internal static unsafe State* GameStateUpdate(GameState* c)
     {
-        Renderer* renderer = byh();
+        Renderer* renderer = RendererInstance(null);
         TileMap* map = (TileMap*)((nint)c + 228);
         StructureManager* manager = (StructureManager*)((nint)c + 860);
         int depth = *(int*)((nint)c + 12);
@@ -388,7 +388,7 @@ internal unsafe partial class Module1
         {
             for (int x = 0; x < *(int*)map; x++)
             {
-                if (*(sbyte*)((nint)cuc(map, x, y, depth) + 12) != 0)
+                if (*(sbyte*)((nint)TileMapGetTile(map, x, y, depth) + 12) != 0)
                 {
                     RendererDrawText(renderer, "dug", x * 32f, y * 32f);
                 }

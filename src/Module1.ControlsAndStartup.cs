@@ -25,58 +25,58 @@ internal partial class Module1 {
 	/// 328. LateralOnly is the mirror image.
 	/// </summary>
 	internal static unsafe void DiggerDirectionDownOnly(DiggerDirection* self) {
-		cyb((Control*)((nint)self + 64), true);
-		cyb((Control*)((nint)self + 592), false);
-		cyb((Control*)((nint)self + 196), false);
-		cyb((Control*)((nint)self + 460), false);
-		cyb((Control*)((nint)self + 328), false);
+		ControlEnabled((Control*)((nint)self + 64), true);
+		ControlEnabled((Control*)((nint)self + 592), false);
+		ControlEnabled((Control*)((nint)self + 196), false);
+		ControlEnabled((Control*)((nint)self + 460), false);
+		ControlEnabled((Control*)((nint)self + 328), false);
 	}
 
 	internal static unsafe void DiggerDirectionLateralOnly(DiggerDirection* self) {
-		cyb((Control*)((nint)self + 64), false);
-		cyb((Control*)((nint)self + 592), true);
-		cyb((Control*)((nint)self + 196), true);
-		cyb((Control*)((nint)self + 460), true);
-		cyb((Control*)((nint)self + 328), true);
+		ControlEnabled((Control*)((nint)self + 64), false);
+		ControlEnabled((Control*)((nint)self + 592), true);
+		ControlEnabled((Control*)((nint)self + 196), true);
+		ControlEnabled((Control*)((nint)self + 460), true);
+		ControlEnabled((Control*)((nint)self + 328), true);
 	}
 
 	internal static unsafe void DiggerDirectionInit(DiggerDirection* self) {
-		cyc((Control*)self, false);
+		ControlVisible((Control*)self, false);
 	}
 
 	internal static unsafe void DiggerDirectionOnMouseDown(DiggerDirection* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe void DiggerDirectionOnMouseUp(DiggerDirection* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe void DiggerDirectionOnDownPressed(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.Down, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.Down, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	/// <summary>
 	/// Pressing and clicking Down emit the same selection.
 	/// </summary>
 	internal static unsafe void DiggerDirectionOnDownClicked(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.Down, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.Down, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	internal static unsafe void DiggerDirectionOnNorthPressed(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.North, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.North, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	internal static unsafe void DiggerDirectionOnSouthPressed(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.South, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.South, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	internal static unsafe void DiggerDirectionOnEastPressed(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.East, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.East, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	internal static unsafe void DiggerDirectionOnWestPressed(DiggerDirection* self) {
-		dcj((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.West, (TilePositionInfo*)((nint)self + 864));
+		SignalEmit((DiggerSelectionSignal*)((nint)self + 856), DiggerDirection.DiggerSelection.West, (TilePositionInfo*)((nint)self + 864));
 	}
 
 	internal static unsafe void ReleaseTreeNodeHolder(std.il* self) {
@@ -127,7 +127,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void FactoryProductionConstruct(FactoryProduction* self) {
-		cyc((Control*)self, false);
+		ControlVisible((Control*)self, false);
 		*((int*)((nint)self + 64)) = 0;
 		*((int*)((nint)self + 68)) = 0;
 		// Starts with no index set in the grid at offset 152.
@@ -135,11 +135,11 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void FactoryProductionOnMouseDown(FactoryProduction* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe void FactoryProductionOnMouseUp(FactoryProduction* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe std.li* CopyCacheIterator(std.lh* self, std.li* result) {
@@ -278,27 +278,27 @@ internal partial class Module1 {
 		int margin = *((int*)((nint)self + 64));
 		// Columns = (width - 2 * margin) / (margin + icon size), truncated. Width 200, margin 4
 		// and icon 32 give 192 / 36 = 5.
-		int columns = (int)(((double)RectanglefWidth(cya((Control*)self)) - (float)(margin << 1)) / (float)(margin + *((int*)((nint)self + 60))));
+		int columns = (int)(((double)RectanglefWidth(ControlRect((Control*)self)) - (float)(margin << 1)) / (float)(margin + *((int*)((nint)self + 60))));
 		int rowMargin = *((int*)((nint)self + 64));
-		int rows = (int)(((double)RectanglefHeight(cya((Control*)self)) - (float)(rowMargin << 1)) / (float)(rowMargin + *((int*)((nint)self + 60))));
+		int rows = (int)(((double)RectanglefHeight(ControlRect((Control*)self)) - (float)(rowMargin << 1)) / (float)(rowMargin + *((int*)((nint)self + 60))));
 		PointSet((NAS2D.Point_2d*)((nint)self + 132), columns, rows);
 	}
 
 	/// <summary>
-	/// Only when cyc returns true, this writes the index at offset 52: the cell under the point, or
+	/// Only when ControlVisible returns true, this writes the index at offset 52: the cell under the point, or
 	/// -1 when the point is outside the cell block or no item is there. The selection at offset 56
 	/// is left alone.
 	/// </summary>
 	internal static unsafe void IconGridOnMouseMove(IconGrid* self, int x, int y, int dX, int dY) {
-		if (cyc((Control*)self)) {
+		if (ControlVisible((Control*)self)) {
 			std.dr* items = (std.dr*)((nint)self + 140);
 			// An empty list leaves the index at -1.
 			if ((byte)((*((int*)items) == *((int*)((nint)items + 4))) ? 1 : 0) == 0) {
 				int* gridRows = PointY((NAS2D.Point_2d*)((nint)self + 132));
 				int* gridColumns = PointX((NAS2D.Point_2d*)((nint)self + 132));
-				if (IsPointInRect(x, y, (int)(double)RectanglefX(cya((Control*)self)), (int)(double)RectanglefY(cya((Control*)self)), (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridColumns, (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridRows)) {
-					int offsetY = (int)((double)(float)y - (double)RectanglefY(cya((Control*)self)));
-					int offsetX = (int)((double)(float)x - (double)RectanglefX(cya((Control*)self)));
+				if (IsPointInRect(x, y, (int)(double)RectanglefX(ControlRect((Control*)self)), (int)(double)RectanglefY(ControlRect((Control*)self)), (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridColumns, (*((int*)((nint)self + 64)) + *((int*)((nint)self + 60))) * *gridRows)) {
+					int offsetY = (int)((double)(float)y - (double)RectanglefY(ControlRect((Control*)self)));
+					int offsetX = (int)((double)(float)x - (double)RectanglefX(ControlRect((Control*)self)));
 					int* columns = PointX((NAS2D.Point_2d*)((nint)self + 132));
 					int cellSize = *((int*)((nint)self + 60)) + *((int*)((nint)self + 64));
 					// Index = column + row * columns, using the same cell size as the grid. With
@@ -359,7 +359,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void IconGridConstruct(IconGrid* self) {
-		cyc((Control*)self, false);
+		ControlVisible((Control*)self, false);
 		*((int*)((nint)self + 52)) = -1;
 		*((int*)((nint)self + 56)) = -1;
 	}
@@ -501,15 +501,15 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void TileInspectorOnMouseDown(TileInspector* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe void TileInspectorOnMouseUp(TileInspector* self, NAS2D.MouseButton button, int x, int y) {
-		cyc((Control*)self);
+		ControlVisible((Control*)self);
 	}
 
 	internal static unsafe void TileInspectorConstruct(TileInspector* self) {
-		cyc((Control*)self, false);
+		ControlVisible((Control*)self, false);
 	}
 
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException) {

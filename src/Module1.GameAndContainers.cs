@@ -57,7 +57,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copies all 72 bytes of Resources: eight doubles, then two ints.
 	/// </summary>
-	internal unsafe static Resources* cdy(Resources* c, Resources* rhs)
+	internal unsafe static Resources* AssignResources(Resources* c, Resources* rhs)
 	{
 		*(double*)c = *(double*)rhs;
 		*(double*)((nint)c + 8) = *(double*)((nint)rhs + 8);
@@ -75,7 +75,7 @@ internal partial class Module1
 	/// <summary>
 	/// Subtracts field by field, so results can go negative. Returns c for chaining.
 	/// </summary>
-	internal unsafe static Resources* cdz(Resources* c, Resources* rhs)
+	internal unsafe static Resources* SubtractResources(Resources* c, Resources* rhs)
 	{
 		*(double*)c -= *(double*)rhs;
 		*(double*)((nint)c + 8) -= *(double*)((nint)rhs + 8);
@@ -90,22 +90,22 @@ internal partial class Module1
 		return c;
 	}
 
-	internal unsafe static void cea(Pointer* c, int x, int y)
+	internal unsafe static void PointerDraw(Pointer* c, int x, int y)
 	{
 		int num = *PointY((Point_2d*)((nint)c + 60));
 		int num2 = *PointX((Point_2d*)((nint)c + 60));
 		// Subtracts the point at offset 60 so that point of the image lands on (x, y).
-		RendererDrawImage(byh(), (Image*)c, x - num2, y - num, 1f);
+		RendererDrawImage(RendererInstance(null), (Image*)c, x - num2, y - num, 1f);
 	}
 
-	internal unsafe static void cgg(GameState* c)
+	internal unsafe static void GameStateClearSelections(GameState* c)
 	{
-		djh((IconGrid*)((nint)c + 2044));
-		djh((IconGrid*)((nint)c + 2364));
-		djh((IconGrid*)((nint)c + 2204));
+		IconGridClearSelection((IconGrid*)((nint)c + 2044));
+		IconGridClearSelection((IconGrid*)((nint)c + 2364));
+		IconGridClearSelection((IconGrid*)((nint)c + 2204));
 	}
 
-	internal unsafe static void cgj(GameState* c)
+	internal unsafe static void ConnectionsButtonClicked(GameState* c)
 	{
 		// Flips the byte at 325 inside the TileMap at 228: zero becomes 1, anything else becomes
 		// 0.
@@ -113,67 +113,67 @@ internal partial class Module1
 		*(sbyte*)((nint)c + 228 + 325) = (sbyte)num;
 	}
 
-	internal unsafe static void cgl(GameState* c)
+	internal unsafe static void TubesButtonClicked(GameState* c)
 	{
 		GameState* ptr = (GameState*)((nint)c + 1384);
-		// The pressed state is read before cgf and written back after it, so cgf cannot change it
+		// The pressed state is read before GameStateHideUi and written back after it, so GameStateHideUi cannot change it
 		// for this button.
-		bool val = cxd((Button*)ptr);
-		cgf(c);
-		cxc((Button*)ptr, val);
+		bool val = ButtonPressed((Button*)ptr);
+		GameStateHideUi(c);
+		ButtonSetPressed((Button*)ptr, val);
 		// The other two buttons are always released, so at most this one stays pressed.
-		cxc((Button*)((nint)c + 1516), false);
-		cxc((Button*)((nint)c + 1252), false);
+		ButtonSetPressed((Button*)((nint)c + 1516), false);
+		ButtonSetPressed((Button*)((nint)c + 1252), false);
 		if (val)
 		{
-			cyc((Control*)((nint)c + 2364), true);
+			ControlVisible((Control*)((nint)c + 2364), true);
 		}
 	}
 
-	internal unsafe static void cgm(GameState* c)
+	internal unsafe static void RobotsButtonClicked(GameState* c)
 	{
-		// Same pattern as cgl, for button 1516 and grid 2204.
+		// Same pattern as TubesButtonClicked, for button 1516 and grid 2204.
 		GameState* ptr = (GameState*)((nint)c + 1516);
-		bool val = cxd((Button*)ptr);
-		cgf(c);
-		cxc((Button*)ptr, val);
-		cxc((Button*)((nint)c + 1252), false);
-		cxc((Button*)((nint)c + 1384), false);
+		bool val = ButtonPressed((Button*)ptr);
+		GameStateHideUi(c);
+		ButtonSetPressed((Button*)ptr, val);
+		ButtonSetPressed((Button*)((nint)c + 1252), false);
+		ButtonSetPressed((Button*)((nint)c + 1384), false);
 		if (val)
 		{
-			cyc((Control*)((nint)c + 2204), true);
+			ControlVisible((Control*)((nint)c + 2204), true);
 		}
 	}
 
-	internal unsafe static void cgr(GameState* c)
+	internal unsafe static void TurnsButtonClicked(GameState* c)
 	{
-		bxh(c);
+		GameStateClearMode(c);
 		// Snapshot of the totals at 952, taken before the turn changes them.
 		Resources* ptr = (Resources*)((nint)c + 1024);
-		cdy(ptr, (Resources*)((nint)c + 952));
+		AssignResources(ptr, (Resources*)((nint)c + 952));
 		StructureManager* ptr2 = (StructureManager*)((nint)c + 860);
-		cmv(ptr2);
-		bxy(c);
-		cmw(ptr2, (Resources*)((nint)c + 952));
+		StructureManagerUpdate(ptr2);
+		GameStateCheckConnections(c);
+		StructureManagerProcessResources(ptr2, (Resources*)((nint)c + 952));
 		Resources* ptr3 = (Resources*)((nint)c + 1096);
-		cdy(ptr3, (Resources*)((nint)c + 952));
+		AssignResources(ptr3, (Resources*)((nint)c + 952));
 		// 1096 becomes the change the turn made, current minus snapshot. Example: 100 before and 120
-		// after gives 20. It runs after cmw, so cmw's changes are counted.
-		cdz(ptr3, ptr);
-		bxx(c);
+		// after gives 20. It runs after StructureManagerProcessResources, so the changes it makes are counted.
+		SubtractResources(ptr3, ptr);
+		GameStateUpdateRobots(c);
 		Point_2d* ptr4 = (Point_2d*)((nint)c + 820);
 		int num = *PointY(ptr4);
 		int num2 = *PointX(ptr4);
 		// Field 448 of the tile under the point at 820 decides whether control 1252 is enabled
 		// this turn.
-		if (*(int*)((nint)cru(cuc((TileMap*)((nint)c + 228), num2, num, 0)) + 448) == 1)
+		if (*(int*)((nint)TileStructure(TileMapGetTile((TileMap*)((nint)c + 228), num2, num, 0)) + 448) == 1)
 		{
-			cgh(c);
-			cyb((Control*)((nint)c + 1252), true);
+			StructuresGridFill(c);
+			ControlEnabled((Control*)((nint)c + 1252), true);
 		}
 		else
 		{
-			cyb((Control*)((nint)c + 1252), false);
+			ControlEnabled((Control*)((nint)c + 1252), false);
 		}
 		*(int*)((nint)c + 4320) += 1;
 	}
@@ -357,7 +357,7 @@ internal partial class Module1
 		return (br*)ptr;
 	}
 
-	internal unsafe static void cjw(Planet* c)
+	internal unsafe static void PlanetUpdate(Planet* c)
 	{
 		int num = *(int*)c;
 		if (*(sbyte*)((nint)c + 76) != 0)
@@ -365,9 +365,9 @@ internal partial class Module1
 			Timer* ptr = (Timer*)((nint)c + 80);
 			// The frame advances only while the hover flag is set and the timer has reached 85.
 			// Resetting the timer spaces out later steps.
-			if (dqj(ptr) >= 85u)
+			if (TimerAccumulator(ptr) >= 85u)
 			{
-				dqk(ptr);
+				TimerReset(ptr);
 				*(int*)c = num + 1;
 			}
 		}
@@ -378,11 +378,11 @@ internal partial class Module1
 		// The sprite sheet is 8 columns by 8 rows of 128 px cells, so 64 frames, and the counter
 		// wraps visually every 64. Example: frame 13 is column 5, row 1, so it draws from (640,
 		// 128).
-		RendererDrawSubImage(byh(), (Image*)((nint)c + 4), num4, num3, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
+		RendererDrawSubImage(RendererInstance(null), (Image*)((nint)c + 4), num4, num3, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool cjx(Planet* c, int x, int y)
+	internal unsafe static bool PlanetPointInCircle(Planet* c, int x, int y)
 	{
 		Point_2d* ptr = (Point_2d*)((nint)c + 64);
 		int num = *PointX(ptr);
@@ -397,9 +397,9 @@ internal partial class Module1
 		return false;
 	}
 
-	internal unsafe static void cjy(Planet* c, int x, int y, int rX, int rY)
+	internal unsafe static void PlanetOnMouseMove(Planet* c, int x, int y, int rX, int rY)
 	{
-		if (cjx(c, x, y))
+		if (PlanetPointInCircle(c, x, y))
 		{
 			*(sbyte*)((nint)c + 76) = 1;
 		}
@@ -408,39 +408,39 @@ internal partial class Module1
 			*(sbyte*)((nint)c + 76) = 0;
 			// Leaving the circle restarts the timer, so the next hover waits a full interval
 			// before the first step.
-			dqk((Timer*)((nint)c + 80));
+			TimerReset((Timer*)((nint)c + 80));
 		}
 	}
 
-	internal unsafe static void cke(PlanetSelectState* c, KeyCode key, KeyModifier mod, [MarshalAs(UnmanagedType.U1)] bool repeat)
+	internal unsafe static void PlanetSelectStateOnKeyDown(PlanetSelectState* c, KeyCode key, KeyModifier mod, [MarshalAs(UnmanagedType.U1)] bool repeat)
 	{
 	}
 
-	internal unsafe static void ckg(PlanetSelectState* c, int x, int y, int rX, int rY)
+	internal unsafe static void PlanetSelectStateOnMouseMove(PlanetSelectState* c, int x, int y, int rX, int rY)
 	{
 		PointSet((Point_2d*)((nint)c + 160), x, y);
 	}
 
-	internal unsafe static void ckh(ir* c)
+	internal unsafe static void DestroyVector(ir* c)
 	{
-		ckj(c);
+		TidyVector(c);
 	}
 
-	internal unsafe static void ckj(ir* c)
+	internal unsafe static void TidyVector(ir* c)
 	{
 		uint num = (uint)(*(int*)c);
 		if (num != 0)
 		{
 			// The count passed for freeing is the capacity (end of storage at +8 minus start,
 			// divided by 4), which is what the deallocator's size test needs.
-			ckp((Planet**)num, (uint)((int)((uint)(*(int*)((nint)c + 8)) - num) >> 2));
+			Deallocate((Planet**)num, (uint)((int)((uint)(*(int*)((nint)c + 8)) - num) >> 2));
 			*(int*)c = 0;
 			*(int*)((nint)c + 4) = 0;
 			*(int*)((nint)c + 8) = 0;
 		}
 	}
 
-	internal unsafe static void ckp(Planet** _Ptr, uint _Count)
+	internal unsafe static void Deallocate(Planet** _Ptr, uint _Count)
 	{
 		if (_Count > 1073741823u)
 		{
@@ -471,7 +471,7 @@ internal partial class Module1
 		delete(_Ptr);
 	}
 
-	internal unsafe static Planet** ckq(uint _Count, Planet** __unnamed001, [MarshalAs(UnmanagedType.U1)] bool _Try_aligned_allocation)
+	internal unsafe static Planet** Allocate(uint _Count, Planet** __unnamed001, [MarshalAs(UnmanagedType.U1)] bool _Try_aligned_allocation)
 	{
 		if (_Count == 0u)
 		{
@@ -509,16 +509,16 @@ internal partial class Module1
 		return (Planet**)ptr;
 	}
 
-	internal unsafe static void cmv(StructureManager* c)
+	internal unsafe static void StructureManagerUpdate(StructureManager* c)
 	{
-		cmx(c);
+		StructureManagerUpdateStructures(c);
 	}
 
-	internal unsafe static void cmw(StructureManager* c, Resources* _r)
+	internal unsafe static void StructureManagerProcessResources(StructureManager* c, Resources* _r)
 	{
-		cmz(c, _r);
-		cmy(c, _r);
-		cna(c);
+		StructureManagerConsumeInput(c, _r);
+		StructureManagerProduceOutput(c, _r);
+		StructureManagerUpdateFactories(c);
 	}
 
 	internal unsafe static void cne(jb* c)
@@ -633,7 +633,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)c);
 		if (num != 0)
 		{
-			// Frees by capacity, as in ckj, then zeroes the three pointers.
+			// Frees by capacity, as in TidyVector, then zeroes the three pointers.
 			cob((Structure**)num, (uint)((int)((uint)(*(int*)((nint)c + 8)) - num) >> 2));
 			*(int*)c = 0;
 			*(int*)((nint)c + 4) = 0;
@@ -940,9 +940,9 @@ internal partial class Module1
 		coo(_First, 0, (int)(((nint)_Last - (nint)_First) / 20), _Val, _Pred);
 	}
 
-	internal unsafe static void cpa(Robot* c, int turns)
+	internal unsafe static void RobotStartTask(Robot* c, int turns)
 	{
-		// Turns are kept at 1 or more. cpb fires on reaching exactly zero, so a start of 0 or less
+		// Turns are kept at 1 or more. RobotUpdate fires on reaching exactly zero, so a start of 0 or less
 		// would step past zero and never fire.
 		if (turns < 1)
 		{
@@ -954,13 +954,13 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void cpb(Robot* c)
+	internal unsafe static void RobotUpdate(Robot* c)
 	{
 		if (*(sbyte*)((nint)c + 148) != 0)
 		{
 			*(sbyte*)((nint)c + 128) = 1;
-			cpg((Gallant.au*)((nint)c + 132), (Thing*)c);
-			cph((Gallant.ar*)((nint)c + 160));
+			SignalEmit((Gallant.au*)((nint)c + 132), (Thing*)c);
+			SignalEmit((Gallant.ar*)((nint)c + 160));
 		}
 		int num = *(int*)((nint)c + 144);
 		Gallant.fj* ptr = (Gallant.fj*)((nint)c + 152);
@@ -970,7 +970,7 @@ internal partial class Module1
 		// without firing again.
 		if (num2 == 0)
 		{
-			cpf(ptr, c);
+			SignalEmit(ptr, c);
 		}
 		int num3 = *(int*)((nint)c + 140);
 		int num4 = num3 + 1;
@@ -979,11 +979,11 @@ internal partial class Module1
 		if (num4 == 200)
 		{
 			*(sbyte*)((nint)c + 128) = 1;
-			cpg((Gallant.au*)((nint)c + 132), (Thing*)c);
+			SignalEmit((Gallant.au*)((nint)c + 132), (Thing*)c);
 		}
 	}
 
-	internal unsafe static at* cpc(at* c)
+	internal unsafe static at* TreeConstruct(at* c)
 	{
 		*(int*)c = 0;
 		*(int*)((nint)c + 4) = 0;

@@ -633,17 +633,17 @@ internal unsafe partial class Module1
 
     internal static void DestroyRobot(Robodozer* robot)
     {
-        cpb((Robot*)robot);
+        RobotUpdate((Robot*)robot);
     }
 
     internal static void DestroyRobot(Robodigger* robot)
     {
-        cpb((Robot*)robot);
+        RobotUpdate((Robot*)robot);
     }
 
     internal static void DestroyRobot(Robominer* robot)
     {
-        cpb((Robot*)robot);
+        RobotUpdate((Robot*)robot);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -653,11 +653,11 @@ internal unsafe partial class Module1
         switch (type)
         {
             case RobotPool.RobotType.ROBO_DIGGER:
-                return bqh(pool) != null;
+                return RobotPoolGetDigger(pool) != null;
             case RobotPool.RobotType.ROBO_DOZER:
-                return bqg(pool) != null;
+                return RobotPoolGetDozer(pool) != null;
             case RobotPool.RobotType.ROBO_MINER:
-                return bqi(pool) != null;
+                return RobotPoolGetMiner(pool) != null;
         }
         return false;
     }

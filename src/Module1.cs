@@ -707,7 +707,7 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe Renderer* RendererInstance(Renderer* p0);
+    internal static unsafe partial Renderer* RendererInstance(Renderer* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]

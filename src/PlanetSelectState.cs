@@ -37,19 +37,19 @@ internal unsafe partial class Module1
         PointSet((Point_2d*)((nint)planet + 64), x, y);
         *(sbyte*)((nint)planet + 76) = 0;
         TimerCreate((Timer*)((nint)planet + 80));
-        VectorPushBack((void*)((nint)c + 168), &planet, 4u, (void*)(delegate*<uint, Planet**, bool, Planet**>)&ckq, (void*)(delegate*<Planet**, uint, void>)&ckp);
+        VectorPushBack((void*)((nint)c + 168), &planet, 4u, (void*)(delegate*<uint, Planet**, bool, Planet**>)&Allocate, (void*)(delegate*<Planet**, uint, void>)&Deallocate);
     }
 
     /// <summary>Connects the handlers to the EventHandler: the state's, then each planet's.</summary>
     internal static unsafe void PlanetSelectStateInitialize(PlanetSelectState* c)
     {
         NAS2D.EventHandler* events = EventHandlerInstance(null);
-        SignalConnect(EventMouseMotion(events), c, (void*)(delegate*<PlanetSelectState*, int, int, int, int, void>)&ckg);
-        SignalConnect(EventKeyDown(events), c, (void*)(delegate*<PlanetSelectState*, KeyCode, KeyModifier, bool, void>)&cke);
+        SignalConnect(EventMouseMotion(events), c, (void*)(delegate*<PlanetSelectState*, int, int, int, int, void>)&PlanetSelectStateOnMouseMove);
+        SignalConnect(EventKeyDown(events), c, (void*)(delegate*<PlanetSelectState*, KeyCode, KeyModifier, bool, void>)&PlanetSelectStateOnKeyDown);
         SignalConnect(EventMouseButtonDown(events), c, (void*)(delegate*<PlanetSelectState*, MouseButton, int, int, void>)&PlanetSelectStateOnMouseDown);
         for (int planet = *(int*)((nint)c + 168); planet != *(int*)((nint)c + 172); planet += 4)
         {
-            SignalConnect(EventMouseMotion(events), (void*)*(int*)planet, (void*)(delegate*<Planet*, int, int, int, int, void>)&cjy);
+            SignalConnect(EventMouseMotion(events), (void*)*(int*)planet, (void*)(delegate*<Planet*, int, int, int, int, void>)&PlanetOnMouseMove);
         }
     }
 
@@ -69,9 +69,9 @@ internal unsafe partial class Module1
     {
         for (int planet = *(int*)((nint)c + 168); planet != *(int*)((nint)c + 172); planet += 4)
         {
-            cjw((Planet*)*(int*)planet);
+            PlanetUpdate((Planet*)*(int*)planet);
         }
-        cea((Pointer*)*(int*)((nint)c + 180), *PointX((Point_2d*)((nint)c + 160)), *PointY((Point_2d*)((nint)c + 160)));
+        PointerDraw((Pointer*)*(int*)((nint)c + 180), *PointX((Point_2d*)((nint)c + 160)), *PointY((Point_2d*)((nint)c + 160)));
         return (State*)*(int*)((nint)c + 4);
     }
 
@@ -84,7 +84,7 @@ internal unsafe partial class Module1
             ImageDestroy((Image*)(*(int*)planet + 4));
             delete((void*)*(int*)planet);
         }
-        ckh((std.ir*)((nint)c + 168));
+        DestroyVector((std.ir*)((nint)c + 168));
         ImageDestroy((Image*)*(int*)((nint)c + 180));
         delete((void*)*(int*)((nint)c + 180));
     }

@@ -12,9 +12,9 @@ internal unsafe partial class Module1
         Robot* r = (Robot*)@new(176u);
         ConstructString((std.am*)((nint)r + 4));
         AssignString((std.am*)((nint)r + 4), RobotNames[(int)type]);
-        cpc((std.at*)((nint)r + 132));
-        cpc((std.at*)((nint)r + 152));
-        cpc((std.at*)((nint)r + 160));
+        TreeConstruct((std.at*)((nint)r + 132));
+        TreeConstruct((std.at*)((nint)r + 152));
+        TreeConstruct((std.at*)((nint)r + 160));
         *(int*)((nint)r + 168) = (int)type;
         return r;
     }
@@ -54,17 +54,17 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static unsafe Robodozer* bqg(RobotPool* pool)
+    internal static unsafe Robodozer* RobotPoolGetDozer(RobotPool* pool)
     {
         return (Robodozer*)FreeRobot((int*)((nint)pool + 24));
     }
 
-    internal static unsafe Robodigger* bqh(RobotPool* pool)
+    internal static unsafe Robodigger* RobotPoolGetDigger(RobotPool* pool)
     {
         return (Robodigger*)FreeRobot((int*)((nint)pool + 12));
     }
 
-    internal static unsafe Robominer* bqi(RobotPool* pool)
+    internal static unsafe Robominer* RobotPoolGetMiner(RobotPool* pool)
     {
         return (Robominer*)FreeRobot((int*)pool);
     }

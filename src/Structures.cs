@@ -28,7 +28,7 @@ internal unsafe partial class Module1
         {
             for (int x = 0; x < width; x++)
             {
-                *(sbyte*)((nint)cuc(map, x, y, 0) + 12) = 1;
+                *(sbyte*)((nint)TileMapGetTile(map, x, y, 0) + 12) = 1;
             }
         }
         *(sbyte*)((nint)map + 325) = 0;
@@ -42,7 +42,7 @@ internal unsafe partial class Module1
     {
         Mine* mine = ConstructMine((Mine*)@new(36u));
         SetProductionRate(mine, rate);
-        *(int*)((nint)cuc(map, x, y, 0) + 8) = (int)mine;
+        *(int*)((nint)TileMapGetTile(map, x, y, 0) + 8) = (int)mine;
     }
 
     internal static unsafe bool TileMapContains(TileMap* map, int x, int y, int depth)
@@ -50,13 +50,13 @@ internal unsafe partial class Module1
         return x >= 0 && y >= 0 && depth >= 0 && x < *(int*)map && y < *(int*)((nint)map + 4) && depth < *(int*)((nint)map + 8);
     }
 
-    internal static unsafe Tile* cuc(TileMap* map, int x, int y, int depth)
+    internal static unsafe Tile* TileMapGetTile(TileMap* map, int x, int y, int depth)
     {
         int index = (depth * *(int*)((nint)map + 4) + y) * *(int*)map + x;
         return (Tile*)(*(int*)((nint)map + 12) + index * 24);
     }
 
-    internal static unsafe Structure* cru(Tile* tile)
+    internal static unsafe Structure* TileStructure(Tile* tile)
     {
         return (Structure*)*(int*)((nint)tile + 4);
     }
@@ -143,7 +143,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Each structure's state (built once its turns run out), then its think.</summary>
-    internal static unsafe void cmx(StructureManager* c)
+    internal static unsafe void StructureManagerUpdateStructures(StructureManager* c)
     {
         for (int i = 0; i < StructureCount(c); i++)
         {
@@ -157,20 +157,20 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Takes each operational structure's input from the resources.</summary>
-    internal static unsafe void cmz(StructureManager* c, Resources* r)
+    internal static unsafe void StructureManagerConsumeInput(StructureManager* c, Resources* r)
     {
         for (int i = 0; i < StructureCount(c); i++)
         {
             Structure* s = (Structure*)StructureEntry(c, i)[0];
             if (*(int*)((nint)s + 448) == 1)
             {
-                cdz(r, (Resources*)((nint)s + 216));
+                SubtractResources(r, (Resources*)((nint)s + 216));
             }
         }
     }
 
     /// <summary>Adds each operational structure's output to the resources.</summary>
-    internal static unsafe void cmy(StructureManager* c, Resources* r)
+    internal static unsafe void StructureManagerProduceOutput(StructureManager* c, Resources* r)
     {
         for (int i = 0; i < StructureCount(c); i++)
         {
@@ -183,7 +183,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Advances each operational factory's production; a finished one is handed on and cleared.</summary>
-    internal static unsafe void cna(StructureManager* c)
+    internal static unsafe void StructureManagerUpdateFactories(StructureManager* c)
     {
         for (int i = 0; i < StructureCount(c); i++)
         {
@@ -206,7 +206,7 @@ internal unsafe partial class Module1
     internal static unsafe void GraphWalkerWalk(GraphWalker* walker, int x, int y, int depth)
     {
         TileMap* map = (TileMap*)*(int*)walker;
-        Structure* source = cru(cuc(map, x, y, depth));
+        Structure* source = TileStructure(TileMapGetTile(map, x, y, depth));
         *(sbyte*)((nint)source + 460) = 1;
         int[] steps = { 0, 0, -1, 0, 0, 1, 0, -1, 0, 1, 0, 0, 0, 1, 0, -1, 0, 0 };
         for (Direction d = Direction.DIR_UP; d <= Direction.DIR_WEST; d++)
@@ -214,7 +214,7 @@ internal unsafe partial class Module1
             int nx = x + steps[(int)d * 3], ny = y + steps[(int)d * 3 + 1], nd = depth + steps[(int)d * 3 + 2];
             if (TileMapContains(map, nx, ny, nd))
             {
-                Structure* next = cru(cuc(map, nx, ny, nd));
+                Structure* next = TileStructure(TileMapGetTile(map, nx, ny, nd));
                 if (next != null && *(sbyte*)((nint)next + 460) == 0 && validConnection(source, next, d))
                 {
                     GraphWalkerWalk(walker, nx, ny, nd);

@@ -135,7 +135,7 @@ internal unsafe partial class Module1
             eventHandler = (NAS2D.EventHandler*)@new(40u);
             for (int offset = 0; offset < 40; offset += 8)
             {
-                cpc((std.at*)((nint)eventHandler + offset));
+                TreeConstruct((std.at*)((nint)eventHandler + offset));
             }
         }
         return eventHandler;
@@ -168,12 +168,12 @@ internal unsafe partial class Module1
         return p0;
     }
 
-    internal static unsafe uint dqj(Timer* timer)
+    internal static unsafe uint TimerAccumulator(Timer* timer)
     {
         return clockMs - *(uint*)timer;
     }
 
-    internal static unsafe void dqk(Timer* timer)
+    internal static unsafe void TimerReset(Timer* timer)
     {
         *(uint*)timer = clockMs;
     }

@@ -8,7 +8,7 @@ internal unsafe partial class Module1
 {
     private static NAS2D.Renderer* renderer;
 
-    internal static unsafe NAS2D.Renderer* byh()
+    internal static unsafe partial NAS2D.Renderer* RendererInstance(NAS2D.Renderer* p0)
     {
         if (renderer == null)
         {

@@ -43,7 +43,7 @@ public unsafe class ControlTests
         var g = Grid(8);
         Module1.IconGridOnMouseMove(g, 90, 60, 0, 0);
         Assert.Equal(-1, Hover(g));
-        Module1.cyc((Control*)g, true);
+        Module1.ControlVisible((Control*)g, true);
         Module1.IconGridOnMouseMove(g, 90, 60, 0, 0);
         Assert.Equal(7, Hover(g));
         Module1.IconGridOnMouseMove(g, 90, 50, 0, 0);
@@ -55,12 +55,12 @@ public unsafe class ControlTests
         Module1.IconGridOnMouseMove(g, 5, 60, 0, 0);
         Assert.Equal(-1, Hover(g));
         Module1.IconGridOnMouseMove(g, 90, 60, 0, 0);
-        Module1.cyc((Control*)g, false);
+        Module1.ControlVisible((Control*)g, false);
         Module1.IconGridOnMouseMove(g, 5, 60, 0, 0);
         Assert.Equal(7, Hover(g));
 
         var empty = Grid(0);
-        Module1.cyc((Control*)empty, true);
+        Module1.ControlVisible((Control*)empty, true);
         *(int*)((byte*)empty + 52) = 3;
         Module1.IconGridOnMouseMove(empty, 12, 22, 0, 0);
         Assert.Equal(-1, Hover(empty));
@@ -76,7 +76,7 @@ public unsafe class ControlTests
         Module1.IconGridSetSelection(g, -1);
         Module1.IconGridSetSelection(g, 3);
         Assert.Equal(2, Selection(g));
-        Module1.cyc((Control*)g, true);
+        Module1.ControlVisible((Control*)g, true);
         Module1.IconGridOnMouseMove(g, 12, 22, 0, 0);
         Assert.Equal(0, Hover(g));
         Module1.IconGridClear(g);
@@ -105,7 +105,7 @@ public unsafe class ControlTests
         var d = (DiggerDirection*)Module1.@new(880);
         var tile = (Tile*)Module1.@new(24);
         Module1.DiggerDirectionSetParameters(d, tile, 4, 5, 2);
-        Module1.cpc((std.at*)((nint)d + 856));
+        Module1.TreeConstruct((std.at*)((nint)d + 856));
         Module1.SignalConnect((void*)((nint)d + 856), d, (void*)(delegate*<void*, DiggerDirection.DiggerSelection, TilePositionInfo*, void>)&OnDig);
         digs.Clear();
         Module1.DiggerDirectionOnDownPressed(d);

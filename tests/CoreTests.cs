@@ -81,11 +81,11 @@ public unsafe class CoreTests
         Assert.True(Module1.AddResources(t, Res(1, 2, 5)) == t);
         AssertRes(t, 11, 2, 5, 9);
 
-        Assert.True(Module1.cdz(t, Res(20, 10, 1)) == t);
+        Assert.True(Module1.SubtractResources(t, Res(20, 10, 1)) == t);
         AssertRes(t, -9, 1, -5, 8);
 
         var c = Res(0, 0, 0);
-        Assert.True(Module1.cdy(c, Res(3, 4, 5)) == c);
+        Assert.True(Module1.AssignResources(c, Res(3, 4, 5)) == c);
         AssertRes(c, 3, 1, 4, 5);
     }
 
@@ -106,7 +106,7 @@ public unsafe class CoreTests
     public void TaskTurnsAreAtLeastOne(int turns, int stored)
     {
         var r = MakeRobot();
-        Module1.cpa(r, turns);
+        Module1.RobotStartTask(r, turns);
         Assert.Equal(stored, I(r, 144));
     }
 
@@ -114,12 +114,12 @@ public unsafe class CoreTests
     public void TaskCompleteFiresOnceAtZero()
     {
         var r = MakeRobot();
-        Module1.cpa(r, 2);
-        Module1.cpb(r);
+        Module1.RobotStartTask(r, 2);
+        Module1.RobotUpdate(r);
         Assert.Equal(1, I(r, 144)); Assert.Equal(0, tasks);
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(1, tasks); Assert.Equal((nint)r, lastTask);
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(-1, I(r, 144)); Assert.Equal(1, tasks);
         Assert.Equal(3, I(r, 140));
         Assert.Equal(0, dies + selfDestructs + B(r, 128));
@@ -130,12 +130,12 @@ public unsafe class CoreTests
     {
         var r = MakeRobot();
         SetI(r, 140, 198);
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(199, I(r, 140)); Assert.Equal(0, B(r, 128)); Assert.Equal(0, dies);
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(1, B(r, 128)); Assert.Equal(1, dies); Assert.Equal((nint)r, lastDie);
         *((byte*)r + 128) = 0;
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(201, I(r, 140)); Assert.Equal(0, B(r, 128)); Assert.Equal(1, dies);
         Assert.Equal(0, tasks + selfDestructs);
     }
@@ -145,7 +145,7 @@ public unsafe class CoreTests
     {
         var r = MakeRobot();
         *((byte*)r + 148) = 1;
-        Module1.cpb(r);
+        Module1.RobotUpdate(r);
         Assert.Equal(1, B(r, 128));
         Assert.Equal(1, dies); Assert.Equal((nint)r, lastDie);
         Assert.Equal(1, selfDestructs);

@@ -102,13 +102,13 @@ public unsafe class JobTests
     {
         GameState* c = Module1.GameStateConstruct((GameState*)Module1.@new(4400u));
         RobotPool* pool = (RobotPool*)((nint)c + 16);
-        Robot* dozer = (Robot*)Module1.bqg(pool);
-        Module1.RobotStartTask(c, dozer, 2, Module1.cuc((TileMap*)((nint)c + 228), 1, 1, 0), 1, 1, 0);
+        Robot* dozer = (Robot*)Module1.RobotPoolGetDozer(pool);
+        Module1.GameStateStartRobotTask(c, dozer, 2, Module1.TileMapGetTile((TileMap*)((nint)c + 228), 1, 1, 0), 1, 1, 0);
         *(sbyte*)((nint)dozer + 148) = 1;
-        Module1.bxx(c);
+        Module1.GameStateUpdateRobots(c);
         Module1.GameStateDestroy(c);
         Assert.Equal(*(int*)((nint)c + 52), *(int*)((nint)c + 56));
-        Assert.NotEqual((nint)dozer, (nint)Module1.bqg(pool));
+        Assert.NotEqual((nint)dozer, (nint)Module1.RobotPoolGetDozer(pool));
     }
 
     [Fact]

@@ -3,7 +3,9 @@ using NAS2D;
 /// <summary>
 /// Control (52 bytes): +4 Rectangle_2df, +20 enabled, +21 visible, +24 text (std::string),
 /// +48 parent control. Button (132): +52 pressed, +53 toggles, +56 click signal. IconGrid (160):
-/// +68 icon sheet Image, +152 selection-changed signal; DESIGN.md 4 has the rest.
+/// +52 hover index, +56 selection, +60 icon size, +64 margin, +68 icon sheet Image,
+/// +132 columns and rows, +140 the vector of 32-byte items (Point_2df, name),
+/// +152 selection-changed signal.
 /// </summary>
 internal unsafe partial class Module1
 {
@@ -111,7 +113,7 @@ internal unsafe partial class Module1
             {
                 ButtonSetPressed(b, !ButtonPressed(b));
             }
-            SignalEmit((Gallant.ar*)((nint)b + 56));
+            SignalEmit((Gallant.Signal0*)((nint)b + 56));
         }
     }
 
@@ -168,7 +170,7 @@ internal unsafe partial class Module1
             if (index >= 0)
             {
                 IconGridSetSelection(grid, index);
-                SignalEmit((Gallant.ar*)((nint)grid + 152));
+                SignalEmit((Gallant.Signal0*)((nint)grid + 152));
             }
         }
     }

@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using NAS2D;
 
 /// <summary>
-/// GameState (4400 bytes; DESIGN.md 4): +4 placing mode (0 none, 1 structure, 2 tube, 3 robot),
+/// GameState (4400 bytes): +4 placing mode (0 none, 1 structure, 2 tube, 3 robot),
 /// +8 what is placed (structure kind, tube connector kind, robot type), +12 the depth shown,
-/// +16 RobotPool, +52 the robot list: a vector of (Robot*, TilePositionInfo). Buttons: +1648
-/// connections overlay, +1780 end turn. Dialogs: DiggerDirection +2524, FactoryProduction +3404,
+/// +16 RobotPool, +52 the robot list: a vector of (Robot*, TilePositionInfo), +228 TileMap, +820 the
+/// Command Center's position, +860 StructureManager, +952 resources, +1024 their snapshot, +1096
+/// the turn's change, +4320 turn. Buttons: +1252 structures, +1384 tubes, +1516 robots, +1648
+/// connections overlay, +1780 end turn. IconGrids: +2044 structures, +2204 robots, +2364 tubes. Dialogs: DiggerDirection +2524, FactoryProduction +3404,
 /// TileInspector +3724. The map's tiles are 32 pixels square from the top left corner.
 /// </summary>
 internal unsafe partial class Module1
@@ -330,13 +332,13 @@ internal unsafe partial class Module1
             switch ((RobotPool.RobotType)(*(int*)(r + 168)))
             {
                 case RobotPool.RobotType.ROBO_DIGGER:
-                    DestroyRobot((Robodigger*)r);
+                    RobotUpdate((Robodigger*)r);
                     break;
                 case RobotPool.RobotType.ROBO_DOZER:
-                    DestroyRobot((Robodozer*)r);
+                    RobotUpdate((Robodozer*)r);
                     break;
                 default:
-                    DestroyRobot((Robominer*)r);
+                    RobotUpdate((Robominer*)r);
                     break;
             }
         }

@@ -558,7 +558,7 @@ internal partial class Module1 {
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool NeedsNativeInitialization() {
 		int result;
-		if ((dkv() && bhr == false) || (dkw() && bhy == false && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)) {
+		if ((HasPerProcessInitializers() && bhr == false) || (HasNativeInitializers() && bhy == false && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)) {
 			result = 1;
 		} else {
 			result = 0;
@@ -605,7 +605,7 @@ internal partial class Module1 {
 		// Each stage replaces the handle's message first, so a load failure reports the last stage
 		// reached.
 		SetHandleString((lx*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		dkz();
+		RunPerProcessInitializers();
 	}
 
 	[SecurityCritical]
@@ -699,7 +699,7 @@ internal partial class Module1 {
 				Interlocked.Increment(ref bhs);
 				entering = true;
 			}
-			dln(self);
+			LanguageSupportInitializeCore(self);
 		} catch (Exception innerException) {
 			if (entering) {
 				UninitializeOnFailure(self, innerException);
@@ -752,7 +752,7 @@ internal partial class Module1 {
 	}
 
 	internal static unsafe void RegisterExitCallback() {
-		_atexit_m((delegate*<void>)(&dmc));
+		_atexit_m((delegate*<void>)(&FreeFacets));
 	}
 
 	internal static unsafe void RegisterFacet(std._Facet_base* _This) {

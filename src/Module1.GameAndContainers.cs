@@ -959,11 +959,11 @@ internal partial class Module1
 		if (*(sbyte*)((nint)c + 148) != 0)
 		{
 			*(sbyte*)((nint)c + 128) = 1;
-			SignalEmit((Gallant.au*)((nint)c + 132), (Thing*)c);
-			SignalEmit((Gallant.ar*)((nint)c + 160));
+			SignalEmit((Gallant.ThingSignal*)((nint)c + 132), (Thing*)c);
+			SignalEmit((Gallant.Signal0*)((nint)c + 160));
 		}
 		int num = *(int*)((nint)c + 144);
-		Gallant.fj* ptr = (Gallant.fj*)((nint)c + 152);
+		Gallant.RobotSignal* ptr = (Gallant.RobotSignal*)((nint)c + 152);
 		int num2 = num + -1;
 		*(int*)((nint)c + 144) = num2;
 		// Fires only on the call that brings the count to zero. Later calls take it negative
@@ -979,7 +979,7 @@ internal partial class Module1
 		if (num4 == 200)
 		{
 			*(sbyte*)((nint)c + 128) = 1;
-			SignalEmit((Gallant.au*)((nint)c + 132), (Thing*)c);
+			SignalEmit((Gallant.ThingSignal*)((nint)c + 132), (Thing*)c);
 		}
 	}
 

@@ -631,17 +631,17 @@ internal unsafe partial class Module1
         return result;
     }
 
-    internal static void DestroyRobot(Robodozer* robot)
+    internal static void RobotUpdate(Robodozer* robot)
     {
         RobotUpdate((Robot*)robot);
     }
 
-    internal static void DestroyRobot(Robodigger* robot)
+    internal static void RobotUpdate(Robodigger* robot)
     {
         RobotUpdate((Robot*)robot);
     }
 
-    internal static void DestroyRobot(Robominer* robot)
+    internal static void RobotUpdate(Robominer* robot)
     {
         RobotUpdate((Robot*)robot);
     }

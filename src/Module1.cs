@@ -647,23 +647,23 @@ internal partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static unsafe partial ge* EventKeyDown(NAS2D.EventHandler* p0);
+    internal static unsafe partial KeyDownSignal* EventKeyDown(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static extern unsafe gf* EventKeyUp(NAS2D.EventHandler* p0);
+    internal static extern unsafe KeyUpSignal* EventKeyUp(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static unsafe partial gg* EventMouseButtonDown(NAS2D.EventHandler* p0);
+    internal static unsafe partial MouseButtonSignal* EventMouseButtonDown(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static unsafe partial gg* EventMouseButtonUp(NAS2D.EventHandler* p0);
+    internal static unsafe partial MouseButtonSignal* EventMouseButtonUp(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
-    internal static unsafe partial dt* EventMouseMotion(NAS2D.EventHandler* p0);
+    internal static unsafe partial MouseMotionSignal* EventMouseMotion(NAS2D.EventHandler* p0);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]

@@ -1,6 +1,7 @@
 /// <summary>
-/// Robot (176 bytes): +4 name, +168 kind (RobotPool.RobotType), +172 the digger's direction;
-/// DESIGN.md 4 has the rest. RobotPool (36): the vectors ef (miners) +0, eg (diggers) +12 and
+/// Robot (176 bytes): +4 name, +168 kind (RobotPool.RobotType), +172 the digger's direction,
+/// +128 dead, +132 die signal, +140 age, +144 turns left on its task, +148 self-destruct flag,
+/// +152 task-complete signal, +160 self-destruct signal. RobotPool (36): the vectors ef (miners) +0, eg (diggers) +12 and
 /// eh (dozers) +24. A robot is free while it is alive and has no turns left on a task.
 /// </summary>
 internal unsafe partial class Module1

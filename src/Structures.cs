@@ -3,7 +3,9 @@ using NAS2D;
 /// <summary>
 /// TileMap (592 bytes): +0 width, +4 height, +8 depth levels, +12 the tiles, +325 connections
 /// overlay flag. Tile (24): +0 terrain, +4 Structure*, +8 Mine*, +12 excavated, +13 bulldozed.
-/// Structure (464): +4 name, +128 kind, +132 turns left to build; DESIGN.md 4 has the rest.
+/// Structure (464): +4 name, +128 kind, +132 turns left to build, +216 input,
+/// +288 output and +360 value (Resources), +448 state (1 operational), +456 connector kind,
+/// +460 connected, +461 has a connector.
 /// Factory adds +464 production, +468 its turns left, +472 the vector of production types.
 /// StructureManager: +0 vector ja of (Structure*, TilePositionInfo).
 /// </summary>

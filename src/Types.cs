@@ -1,5 +1,5 @@
 // The program's own classes, as raw structs of their 32-bit C++ sizes. Fields are reached by
-// offset from Module1's static methods; DESIGN.md section 4 lists the known offsets.
+// offset from Module1's static methods.
 using System.Runtime.InteropServices;
 
 [StructLayout(LayoutKind.Sequential, Size = 52)] internal struct Control { }

@@ -17,7 +17,7 @@ internal unsafe partial class Module1
     internal static void* bil, bip;
 
     /// <summary>LanguageSupport's initialization: the stages this module has, with their progress.</summary>
-    internal static void dln(LanguageSupport* self)
+    internal static void LanguageSupportInitializeCore(LanguageSupport* self)
     {
         bhl = Progress.Started;
         InitializeDefaultAppDomain(self);
@@ -29,7 +29,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>The module's per-process initializers, in order.</summary>
-    internal static void dkz()
+    internal static void RunPerProcessInitializers()
     {
         _initatexit_m();
         _initatexit_app_domain();
@@ -37,20 +37,20 @@ internal unsafe partial class Module1
         bhr = true;
     }
 
-    /// <summary>Whether the module has per-process initializers: dkz's.</summary>
-    internal static bool dkv()
+    /// <summary>Whether the module has per-process initializers: RunPerProcessInitializers.</summary>
+    internal static bool HasPerProcessInitializers()
     {
         return true;
     }
 
     /// <summary>Whether the module has native initializers: this one has none.</summary>
-    internal static bool dkw()
+    internal static bool HasNativeInitializers()
     {
         return false;
     }
 
     /// <summary>Frees the facets that RegisterFacet listed, each once its last reference goes.</summary>
-    internal static void dmc()
+    internal static void FreeFacets()
     {
         while (bik != null)
         {

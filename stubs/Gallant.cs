@@ -152,7 +152,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Task complete: (object, Robot*).</summary>
-    internal static unsafe void SignalEmit(Gallant.fj* signal, Robot* robot)
+    internal static unsafe void SignalEmit(Gallant.RobotSignal* signal, Robot* robot)
     {
         foreach (KeyValuePair<int, int> c in SignalConnections(signal))
         {
@@ -161,7 +161,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>Die: (object, Thing*).</summary>
-    internal static unsafe void SignalEmit(Gallant.au* signal, Thing* thing)
+    internal static unsafe void SignalEmit(Gallant.ThingSignal* signal, Thing* thing)
     {
         foreach (KeyValuePair<int, int> c in SignalConnections(signal))
         {
@@ -170,7 +170,7 @@ internal unsafe partial class Module1
     }
 
     /// <summary>No arguments: (object).</summary>
-    internal static unsafe void SignalEmit(Gallant.ar* signal)
+    internal static unsafe void SignalEmit(Gallant.Signal0* signal)
     {
         foreach (KeyValuePair<int, int> c in SignalConnections(signal))
         {

@@ -141,24 +141,24 @@ internal unsafe partial class Module1
         return eventHandler;
     }
 
-    internal static unsafe partial Gallant.ge* EventKeyDown(NAS2D.EventHandler* p0)
+    internal static unsafe partial Gallant.KeyDownSignal* EventKeyDown(NAS2D.EventHandler* p0)
     {
-        return (Gallant.ge*)p0;
+        return (Gallant.KeyDownSignal*)p0;
     }
 
-    internal static unsafe partial Gallant.gg* EventMouseButtonDown(NAS2D.EventHandler* p0)
+    internal static unsafe partial Gallant.MouseButtonSignal* EventMouseButtonDown(NAS2D.EventHandler* p0)
     {
-        return (Gallant.gg*)((nint)p0 + 16);
+        return (Gallant.MouseButtonSignal*)((nint)p0 + 16);
     }
 
-    internal static unsafe partial Gallant.gg* EventMouseButtonUp(NAS2D.EventHandler* p0)
+    internal static unsafe partial Gallant.MouseButtonSignal* EventMouseButtonUp(NAS2D.EventHandler* p0)
     {
-        return (Gallant.gg*)((nint)p0 + 24);
+        return (Gallant.MouseButtonSignal*)((nint)p0 + 24);
     }
 
-    internal static unsafe partial Gallant.dt* EventMouseMotion(NAS2D.EventHandler* p0)
+    internal static unsafe partial Gallant.MouseMotionSignal* EventMouseMotion(NAS2D.EventHandler* p0)
     {
-        return (Gallant.dt*)((nint)p0 + 32);
+        return (Gallant.MouseMotionSignal*)((nint)p0 + 32);
     }
 
     /// <summary>Timer: +0 the clock at its last reset.</summary>

@@ -1,4 +1,4 @@
-// Stand-in declarations of the NAS2D engine's types the first commit names, at their 32-bit sizes.
+// Stand-in declarations of the NAS2D engine's types the program names, at their 32-bit sizes.
 using System.Runtime.InteropServices;
 
 namespace NAS2D

@@ -1,5 +1,5 @@
-// Stand-in declarations of the MSVC standard library types the first commit names, at their
-// 32-bit sizes. Two-letter names are the containers, iterators and tree nodes as the first commit
+// Stand-in declarations of the MSVC standard library types the program names, at their
+// 32-bit sizes. Two-letter names are the containers, iterators and tree nodes as the program
 // spells them.
 using System.Runtime.InteropServices;
 

@@ -1,4 +1,4 @@
-// Stand-in declarations of the outside types the first commit names: the MSVC standard library
+// Stand-in declarations of the outside types the program names: the MSVC standard library
 // (std), the NAS2D engine, the Gallant signal library, the C runtime and the C++/CLI start-up
 // code. Each is a raw struct of its 32-bit size, reached by offset like the program's own.
 using System;

@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Each job from the start, as a user types it: the state loop reads the lines, the frames are read back.</summary>
-public unsafe class JobTests
+/// <summary>Each part of the game from the start, as a user types it: the state loop reads the lines, the frames are read back.</summary>
+public unsafe class PlayTests
 {
     private const string ChoosePlanet = "move 150 190\ndown left 150 190\n";
     private const string EndTurn = "down left 300 570\n";

@@ -92,10 +92,10 @@ internal partial class Module1
 
 	internal unsafe static void PointerDraw(Pointer* c, int x, int y)
 	{
-		int num = *PointY((Point_2d*)((nint)c + 60));
-		int num2 = *PointX((Point_2d*)((nint)c + 60));
+		int hotSpotY = *PointY((Point_2d*)((nint)c + 60));
+		int hotSpotX = *PointX((Point_2d*)((nint)c + 60));
 		// Subtracts the point at offset 60 so that point of the image lands on (x, y).
-		RendererDrawImage(RendererInstance(null), (Image*)c, x - num2, y - num, 1f);
+		RendererDrawImage(RendererInstance(null), (Image*)c, x - hotSpotX, y - hotSpotY, 1f);
 	}
 
 	internal unsafe static void GameStateClearSelections(GameState* c)
@@ -115,12 +115,12 @@ internal partial class Module1
 
 	internal unsafe static void TubesButtonClicked(GameState* c)
 	{
-		GameState* ptr = (GameState*)((nint)c + 1384);
+		Button* button = (Button*)((nint)c + 1384);
 		// The pressed state is read before GameStateHideUi and written back after it, so GameStateHideUi cannot change it
 		// for this button.
-		bool val = ButtonPressed((Button*)ptr);
+		bool val = ButtonPressed(button);
 		GameStateHideUi(c);
-		ButtonSetPressed((Button*)ptr, val);
+		ButtonSetPressed(button, val);
 		// The other two buttons are always released, so at most this one stays pressed.
 		ButtonSetPressed((Button*)((nint)c + 1516), false);
 		ButtonSetPressed((Button*)((nint)c + 1252), false);
@@ -133,10 +133,10 @@ internal partial class Module1
 	internal unsafe static void RobotsButtonClicked(GameState* c)
 	{
 		// Same pattern as TubesButtonClicked, for button 1516 and grid 2204.
-		GameState* ptr = (GameState*)((nint)c + 1516);
-		bool val = ButtonPressed((Button*)ptr);
+		Button* button = (Button*)((nint)c + 1516);
+		bool val = ButtonPressed(button);
 		GameStateHideUi(c);
-		ButtonSetPressed((Button*)ptr, val);
+		ButtonSetPressed(button, val);
 		ButtonSetPressed((Button*)((nint)c + 1252), false);
 		ButtonSetPressed((Button*)((nint)c + 1384), false);
 		if (val)
@@ -162,11 +162,11 @@ internal partial class Module1
 		SubtractResources(ptr3, ptr);
 		GameStateUpdateRobots(c);
 		Point_2d* ptr4 = (Point_2d*)((nint)c + 820);
-		int num = *PointY(ptr4);
-		int num2 = *PointX(ptr4);
+		int y = *PointY(ptr4);
+		int x = *PointX(ptr4);
 		// Field 448 of the tile under the point at 820 decides whether control 1252 is enabled
 		// this turn.
-		if (*(int*)((nint)TileStructure(TileMapGetTile((TileMap*)((nint)c + 228), num2, num, 0)) + 448) == 1)
+		if (*(int*)((nint)TileStructure(TileMapGetTile((TileMap*)((nint)c + 228), x, y, 0)) + 448) == 1)
 		{
 			StructuresGridFill(c);
 			ControlEnabled((Control*)((nint)c + 1252), true);
@@ -373,12 +373,12 @@ internal partial class Module1
 		}
 		int num2 = *(int*)c;
 		Point_2d* ptr2 = (Point_2d*)((nint)c + 64);
-		int num3 = *PointY(ptr2);
-		int num4 = *PointX(ptr2);
+		int y = *PointY(ptr2);
+		int x = *PointX(ptr2);
 		// The sprite sheet is 8 columns by 8 rows of 128 px cells, so 64 frames, and the counter
 		// wraps visually every 64. Example: frame 13 is column 5, row 1, so it draws from (640,
 		// 128).
-		RendererDrawSubImage(RendererInstance(null), (Image*)((nint)c + 4), num4, num3, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
+		RendererDrawSubImage(RendererInstance(null), (Image*)((nint)c + 4), x, y, num2 % 8 * 128, num2 % 64 / 8 * 128, 128f, 128f);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]

@@ -7,7 +7,8 @@ using NAS2D;
 /// +16 RobotPool, +52 the robot list: a vector of (Robot*, TilePositionInfo), +228 TileMap, +820 the
 /// Command Center's position, +860 StructureManager, +952 resources, +1024 their snapshot, +1096
 /// the turn's change, +4320 turn. Buttons: +1252 structures, +1384 tubes, +1516 robots, +1648
-/// connections overlay, +1780 end turn. IconGrids: +2044 structures, +2204 robots, +2364 tubes. Dialogs: DiggerDirection +2524, FactoryProduction +3404,
+/// connections overlay, +1780 end turn. IconGrids: +2044 structures, +2204 robots, +2364 tubes.
+/// Dialogs: DiggerDirection +2524, FactoryProduction +3404,
 /// TileInspector +3724. The map's tiles are 32 pixels square from the top left corner.
 /// </summary>
 internal unsafe partial class Module1
